@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using GalraFen;
+using GoliathSimple;
+using Xunit;
+
+public class PluginTests
+{
+    [Fact]
+    public void QueuedCallbacksRunInOrderAndNullIsDropped()
+    {
+        var events = new CallbackEvents();
+        var ran = new List<int>();
+        events.AddEvent(() => ran.Add(1));
+        events.AddEvent(null);
+        events.AddEvent(() => { ran.Add(2); events.AddEvent(() => ran.Add(3)); });
+        events.TryInvokeEvents();
+        Assert.Equal(new[] { 1, 2, 3 }, ran);
+        events.TryInvokeEvents();
+        Assert.Equal(3, ran.Count);
+    }
+
+    [Fact]
+    public void PluginsUtilsReportBuildApplicationAndUser()
+    {
+        UnityEngine.Debug.isDebugBuild = true;
+        Assert.True(PluginsUtils.IsDevelopmentBuild());
+        UnityEngine.Debug.isDebugBuild = false;
+        Assert.False(PluginsUtils.IsDevelopmentBuild());
+        Assert.Equal("com.example.topskater", PluginsUtils.GetApplicationId());
+        Assert.Equal(string.Empty, PluginsUtils.GetUserId());
+    }
+
+    [DllImport("libc", EntryPoint = "setenv")]
+    static extern int SetNativeEnvironment(string name, string value, int overwrite);
+
+    [Fact]
+    public void PostedEventLandsInTrackerLogAndDestroyedHandleFails()
+    {
+        string log = Path.Combine(Path.GetTempPath(), "goliath-" + Guid.NewGuid() + ".log");
+        SetNativeEnvironment("GOLIATH_LOG", log, 1);
+
+        IntPtr ev = Implementation.MatchCreate();
+        Assert.Equal(Result.Success, Implementation.MatchSetMatchId(ev, "run-7"));
+        Assert.Equal(Result.Success, Implementation.MatchSetDuration(ev, 42));
+        Assert.Equal(Result.Success, Implementation.MatchSetString(ev, "location", "lisbon"));
+        Assert.Equal(Result.Success, Implementation.MatchPost(ev));
+        Implementation.MatchDestroy(ev);
+
+        Assert.Equal("Match MatchId=run-7 Duration=42 location=lisbon", File.ReadAllText(log).Trim());
+        Assert.Equal(Result.UnknownHandle, Implementation.MatchPost(ev));
+        Assert.Equal(Result.UnknownHandle, Implementation.MatchSetInt(ev, "score", 1));
+        Assert.Single(File.ReadAllLines(log));
+    }
+}

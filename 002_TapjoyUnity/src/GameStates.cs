@@ -28,5 +28,6 @@ public enum gameState
     Settings,
     Other,
     SaveMe,
-    Pinata
+    Pinata,
+    Start
 }

@@ -494,6 +494,14 @@ public class GameUI : MonoBehaviour
                 GameOver(true);
             }
         }
+        else if (GameState.currentGameState == gameState.Debug)
+        {
+            if (_state == gameState.MainMenu)
+            {
+                DebugUI(false);
+                MainMenu(true);
+            }
+        }
         yield return null;
     }
 
@@ -689,7 +697,7 @@ public class GameUI : MonoBehaviour
 
     public void ShowPerformanceBoostFinishedNotification()
     {
-        SoundManager.Instance.PlayClipAtPoint(SoundManager.Instance.sfx_statBoost_engaged, transform.position);
+        SoundManager.Instance.PlayClipAtPoint(SoundManager.Instance.sfx_statBoost_ended, transform.position);
         UIBoostNotification.GetComponent<UINotification>().Show();
     }
 
@@ -733,6 +741,8 @@ public class GameUI : MonoBehaviour
                         {
                             if (GameState.Instance.ratingShown == false)
                             {
+                                UIRateUs.GetComponent<UIRateUs>().Init();
+                                UIRateUs.GetComponent<UIDialogue>().Show();
                             }
                         }
                     }

@@ -105,7 +105,7 @@ public class SoundManager : MonoBehaviour {
 		PlayClipAtPoint (_clip [randomNumber], _position, _pitchVariance, _volume);
 	}
 
-	public void PlayClipAtPoint(AudioClip _clip, Vector3 _position, pitchVariance _pitchVariance, float _volume)
+	public void PlayClipAtPoint(AudioClip _clip, Vector3 _position, pitchVariance _pitchVariance = pitchVariance.None, float _volume = 1f)
 	{
 		switch (_pitchVariance) {
 			case pitchVariance.None:
@@ -127,7 +127,7 @@ public class SoundManager : MonoBehaviour {
 
 	}
 
-	public void PlayClipAtPoint (AudioClip _clip, Vector3 _position, float _pitch, float _volume)
+	public void PlayClipAtPoint (AudioClip _clip, Vector3 _position, float _pitch, float _volume = 1f)
 	{
 		if (GameState.Instance.soundOn) {
 			//loop through sfx to find an inactive one

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Linq;
 using TMPro;
-using DigitalRuby.Tween;
 
 public class UICharacter : MonoBehaviour
 {
@@ -538,7 +537,7 @@ public class UICharacter : MonoBehaviour
 						{
 								if (cost < 3)
 								{
-										GameState.Instance.ShowAd(tapjoyCandyGameOff.ADS.ADCOLONY_FINISH_TRAINING);
+										GameState.Instance.ShowAd((int)adType.FinishTraining);
 								}
 								else
 								{

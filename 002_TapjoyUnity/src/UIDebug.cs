@@ -216,6 +216,10 @@ public class UIDebug : MonoBehaviour
     {
         GameState.Instance.board.Reset();
         this.gameObject.SetActive(false);
+        if (GameState.currentGameState == gameState.Debug)
+        {
+            GameState.Instance.gameUI.ChangeState(gameState.MainMenu);
+        }
     }
 
     public void OnBoardRotationValueChange(Slider _slider)
@@ -427,6 +431,8 @@ public class UIDebug : MonoBehaviour
 
     public void TrickButtonPos(int _value)
     {
+        GameState.Instance.trickButtonPos = _value;
+
         for (int i = 0; i < trickButtonPos.Length; i++)
         {
             trickButtonPos[i].color = Color.white;

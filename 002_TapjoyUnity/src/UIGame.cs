@@ -1,4 +1,3 @@
-using Diverse.ChallengeSystem;
 using System.Collections;
 using TMPro;
 using UnityEngine;

@@ -91,7 +91,7 @@ public class UIMap : MonoBehaviour
         }
         else if (GameState.previousGameState == gameState.Board)
         {
-            if (GameState.Instance.gameUI.UICharacter.GetComponent<UICharacter>().previousGameState != gameState.Map)
+            if (GameState.Instance.gameUI.UIBoard.GetComponent<UIBoard>().previousGameState != gameState.Map)
             {
                 previousGameState = GameState.Instance.gameUI.UIBoard.GetComponent<UIBoard>().previousGameState;
             }

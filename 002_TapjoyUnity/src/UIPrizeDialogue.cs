@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Google2u;
 using TMPro;
 
 public class UIPrizeDialogue : MonoBehaviour
@@ -52,7 +51,7 @@ public class UIPrizeDialogue : MonoBehaviour
         }
         else
         {
-	        if(_prizeType == prizeType.Board)
+	        if(_prizeType == prizeType.Skateboard)
 	        {
 	            Data.Board boardData = GameState.Instance.data.GetBoard(_prizeId);
 	            prizeName = boardData.name;
@@ -170,7 +169,7 @@ public class UIPrizeDialogue : MonoBehaviour
 			}
 
 	        string additionalInfo = string.Empty;
-	        if(_prizeType == prizeType.Board && !_isNew)
+	        if(_prizeType == prizeType.Skateboard && !_isNew)
 	        {
 	            Data.Board boardData = GameState.Instance.data.GetBoard(_prizeId);
 	            boardId = boardData.id;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using TMPro;
 using MCAdsPlugin;
 using System;
-using FlipSkater;
 
 public class UIVending : MonoBehaviour {
 

@@ -141,6 +141,8 @@ public class Board : MonoBehaviour
         }
         transform.position = new Vector3(transform.position.x, transform.position.y, LaneZ());
         transform.rotation = Quaternion.Euler(0, 0, -rotation * direction);
+        gs.uiGame.scoreText.text = score.ToString();
+        gs.uiGame.pickupText.text = pickups.ToString();
     }
 
     private void Ride(float _dt)

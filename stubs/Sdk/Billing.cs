@@ -2,23 +2,10 @@
 // product listing is what the host registers, and every purchase answers unpaid.
 using System;
 using System.Collections.Generic;
+using SA.Foundation.Templates;
 
 namespace SA.Android.Vending.Billing
 {
-    public class AN_PurchaseResult
-    {
-        public string ProductId { get; }
-        public bool IsSucceeded { get; }
-        public string Message { get; }
-
-        public AN_PurchaseResult(string productId, bool isSucceeded, string message)
-        {
-            ProductId = productId;
-            IsSucceeded = isSucceeded;
-            Message = message;
-        }
-    }
-
     public static class AN_Billing
     {
         /// <summary>The store's product listing with localised prices; the host fills it.</summary>
@@ -30,10 +17,10 @@ namespace SA.Android.Vending.Billing
             onProducts(new List<AN_Product>(products));
         }
 
-        public static void Purchase(string productId, Action<AN_PurchaseResult> callback)
+        public static void Purchase(string productId, Action<SA_Result> callback)
         {
             purchaseRequests.Add(productId);
-            callback(new AN_PurchaseResult(productId, false, "billing unavailable"));
+            callback(new SA_Result(false));
         }
     }
 }

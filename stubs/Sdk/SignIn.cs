@@ -2,26 +2,17 @@
 // here: sign-in always answers not signed in.
 using System;
 using System.Collections.Generic;
+using SA.Foundation.Templates;
 
 namespace SA.Android.GMS.Auth
 {
-    public class AN_SignInResult
-    {
-        public bool IsSucceeded { get; }
-
-        public AN_SignInResult(bool isSucceeded)
-        {
-            IsSucceeded = isSucceeded;
-        }
-    }
-
     public static class AN_GoogleSignIn
     {
         public static Dictionary<string, int> reportedProgress = new Dictionary<string, int>();
 
-        public static void SignIn(Action<AN_SignInResult> callback)
+        public static void SignIn(Action<SA_Result> callback)
         {
-            callback(new AN_SignInResult(false));
+            callback(new SA_Result(false));
         }
 
         public static void ReportProgress(string achievement, int value)

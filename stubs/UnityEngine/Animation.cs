@@ -63,7 +63,13 @@ namespace UnityEngine
         public float GetLayerWeight(int layerIndex) => layerWeights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1f : 0f;
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
-        public void SetTrigger(string name) => triggers.Add(name);
+        /// <summary>Records the trigger; as its transition, a clip of that name, if the controller has one, starts playing.</summary>
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            var named = controller?.animationClips.FirstOrDefault(c => c != null && c.name == name);
+            if (named != null) StartClip(named);
+        }
 
         /// <summary>Records the state; a clip of that name, if the controller has one, starts playing.</summary>
         public void Play(string stateName)

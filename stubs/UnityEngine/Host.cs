@@ -76,6 +76,11 @@ namespace UnityEngine
             Screen.height = 1920;
             AndroidJavaClass.staticCalls.Clear();
             AN_GoogleApiAvailability.status = ConnectionResult.SUCCESS;
+            SA.Android.Vending.Billing.AN_Billing.products.Clear();
+            SA.Android.Vending.Billing.AN_Billing.purchaseRequests.Clear();
+            SA.Android.GMS.Auth.AN_GoogleSignIn.reportedProgress.Clear();
+            LocalNotifications.NotificationCenter.scheduled.Clear();
+            ElmeMex.Newsfeed.NewsfeedServer.messages.Clear();
         }
 
         public static void PressKey(KeyCode key) => Input.keysDown.Add(key);

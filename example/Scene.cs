@@ -214,7 +214,10 @@ public static class Scene
         mainCamera.cameraBounds = ramp.cameraBounds[0];
         mainCamera.rampBounds = ramp.rampBounds[0];
 
+        Node(root.transform, "Tapjoy").AddComponent<TapjoyUnity.Internal.TapjoyUnityInit>();
+
         root.SetActive(true);
+        Host.SceneLoaded();
         return gs;
     }
 
@@ -303,6 +306,9 @@ public static class Scene
 
         UIDebug debug = ui.UIDebug.GetComponent<UIDebug>();
         debug.pages = new[] { Node(debug.transform, "Page1"), Node(debug.transform, "Page2") };
+
+        // The training banner's text is inside the banner, so it shows with it.
+        ui.trainingNotificationText = Text(Path(ui.UITrainingNotification.transform, "notification/InfoText")).GetComponent<TextMeshProUGUI>();
     }
 
     static void RegisterPrefabs()

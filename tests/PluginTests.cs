@@ -55,3 +55,19 @@ public class PluginTests
         Assert.Single(File.ReadAllLines(log));
     }
 }
+
+public class TapjoyInitTests
+{
+    [Fact]
+    public void SceneEventsAndQueriesReachTapjoy()
+    {
+        using var game = new TestGame();
+        Assert.True(TapjoyUnity.Internal.ApiBindingAndroid.installed);
+        Assert.Equal("Main", TapjoyUnity.Internal.UnityDependency.activeScene.name);
+        Assert.Contains(TapjoyUnity.Internal.UnityDependency.loadedScenes, s => s.path == "Assets/Scenes/Main.unity" && s.isValid);
+        Assert.Equal(1, TapjoyUnity.Internal.UnityDependency.sceneCount());
+        Assert.Equal("{\"coins\":3}", TapjoyUnity.Internal.UnityDependency.ToJson(new Wallet { coins = 3 }));
+    }
+
+    public class Wallet { public int coins; }
+}

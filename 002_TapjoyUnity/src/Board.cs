@@ -310,7 +310,7 @@ public class Board : MonoBehaviour
 
     private int Flips()
     {
-        return Mathf.FloorToInt((rotation + gs.lowLandingAngleThreshold) / 360f);
+        return Mathf.RoundToInt(rotation / 360f);
     }
 
     private float Multiplier()

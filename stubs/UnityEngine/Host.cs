@@ -83,6 +83,9 @@ namespace UnityEngine
             ElmeMex.Newsfeed.NewsfeedServer.messages.Clear();
         }
 
+        /// <summary>Tells the scene's listeners that the scene has loaded, as Unity does after its objects woke.</summary>
+        public static void SceneLoaded() => SceneManagement.SceneManager.Loaded();
+
         public static void PressKey(KeyCode key) => Input.keysDown.Add(key);
 
         public static void MouseDown(Vector3 position)

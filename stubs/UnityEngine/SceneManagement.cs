@@ -26,11 +26,18 @@ namespace UnityEngine.SceneManagement
             return GetActiveScene();
         }
 
-#pragma warning disable CS0067 // the host has one scene and never loads another
+#pragma warning disable CS0067 // the host has one scene and never unloads it
         public static event UnityAction<Scene, Scene> activeSceneChanged;
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
 #pragma warning restore CS0067
+
+        /// <summary>What Unity raises once the host's scene has loaded and become the active one.</summary>
+        internal static void Loaded()
+        {
+            sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
+            activeSceneChanged?.Invoke(new Scene(), GetActiveScene());
+        }
     }
 }
 

@@ -1,0 +1,116 @@
+using System;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    /// <summary>Steps frames until the condition holds, at most the given seconds of play.</summary>
+    static void WaitUntil(TestGame game, Func<bool> condition, float seconds = 5f)
+    {
+        for (float t = 0; t < seconds && !condition(); t += Player.Frame)
+        {
+            game.Player.Step(1);
+        }
+        Assert.True(condition());
+    }
+
+    /// <summary>Rides to the next wall, holds the touch for holdSeconds in the air, and lands.</summary>
+    static void Jump(TestGame game, float holdSeconds)
+    {
+        Board board = game.Gs.board;
+        WaitUntil(game, () => !board.onRamp);
+        game.Do("touch down");
+        game.Do("wait " + holdSeconds);
+        game.Do("touch up");
+        WaitUntil(game, () => board.onRamp);
+    }
+
+    const float OneFlip = 0.8f;
+    const float TooFar = 1f;
+
+    /// <summary>A player who has done the tutorial presses Play and taps to drop in.</summary>
+    static TestGame StartRun()
+    {
+        var game = new TestGame();
+        game.Gs.tutorialComplete = true;
+        game.Do("press UIMainMenu/ButtonPlay");
+        game.Do("touch down");
+        game.Do("touch up");
+        return game;
+    }
+
+    [Fact]
+    public void RunWithTouchScoresAndGameOverShowsIt()
+    {
+        using var game = StartRun();
+        Jump(game, OneFlip);
+        Assert.Equal(100, game.Gs.board.score);
+        Assert.Equal("100", game.Gs.uiGame.scoreText.text);
+
+        Jump(game, TooFar);
+        Assert.True(game.Gs.board.crashed);
+        game.Do("wait 2");
+        Assert.True(game.Shown("UISaveMe"));
+        Assert.StartsWith("新的记录!", game.Ui<UISaveMe>("UISaveMe").infoText.text);
+
+        game.Do("press UISaveMe.ButtonClose");
+        Assert.Equal(gameState.GameOver, GameState.currentGameState);
+        UIGameOver gameOver = game.Ui<UIGameOver>("UIGameOver");
+        Assert.Equal("100", gameOver.scoreText.text);
+        Assert.Equal("2", gameOver.jumpsText.text);
+        Assert.Equal("1", gameOver.flipsText.text);
+        Assert.True(gameOver.newRecord.activeSelf);
+        Assert.Equal(1, game.Gs.gamesPlayed);
+
+        game.Do("wait 2");
+        game.Restart();
+        Assert.Equal(100, game.Gs.data.GetLocation(game.Gs.data.selectedLocationId).highscore);
+    }
+
+    [Fact]
+    public void BadLandingCrashesAndSaveMeTimesOutToGameOver()
+    {
+        using var game = StartRun();
+        game.Gs.data.GetLocation(0).highscore = 500;
+        Jump(game, TooFar);
+        Assert.True(game.Gs.board.crashed);
+        Assert.Equal(0, game.Gs.board.score);
+        game.Do("wait 2");
+        Assert.Equal("再接再厉吧! 500分破纪录啊", game.Ui<UISaveMe>("UISaveMe").infoText.text.Replace("\n", " "));
+        game.Do("wait 4");
+        Assert.Equal(gameState.GameOver, GameState.currentGameState);
+        Assert.False(game.Ui<UIGameOver>("UIGameOver").newRecord.activeSelf);
+    }
+
+    [Fact]
+    public void PinataPickedUpInRunOpensWhenRunEnds()
+    {
+        using var game = StartRun();
+        for (int i = 0; i < 3; i++)
+        {
+            Jump(game, OneFlip);
+        }
+        Assert.True(game.Gs.pickedUpPinata);
+        Assert.True(game.Shown("UIPinataNotification"));
+        Jump(game, TooFar);
+        game.Do("wait 2");
+        game.Do("press UISaveMe.ButtonClose");
+        Assert.Equal(gameState.Pinata, GameState.currentGameState);
+        Assert.False(game.Gs.pickedUpPinata);
+    }
+
+    [Fact]
+    public void PickupInBoardsLaneAddsCoinOneInAnotherLaneDoesNot()
+    {
+        using var game = StartRun();
+        Pickup inLane = game.Gs.SpawnPickup(new Vector3(5, 2, 0), 0);
+        Pickup otherLane = game.Gs.SpawnPickup(new Vector3(5, 2, 3), 1);
+        int coins = game.Gs.coinsCount;
+        Jump(game, OneFlip);
+        Assert.False(inLane.active);
+        Assert.True(otherLane.active);
+        Assert.Equal(coins + game.Gs.board.pickups, game.Gs.coinsCount);
+        Assert.Equal(game.Gs.board.pickups.ToString(), game.Gs.uiGame.pickupText.text);
+    }
+}

@@ -1,0 +1,28 @@
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void GameStartsAtMainMenuWithWalletShown()
+    {
+        using var game = new TestGame();
+        string shown = game.Player.Show();
+        Assert.Equal(gameState.MainMenu, GameState.currentGameState);
+        Assert.False(game.Shown("UILoadingScreen"));
+        Assert.True(game.Shown("UIMainMenu"));
+        Assert.Contains("[UICurrency] 0 | 0", shown);
+        Assert.Contains("coins 0, gems 0", shown);
+    }
+
+    [Fact]
+    public void UnknownCommandOrButtonIsAnsweredAndChangesNothing()
+    {
+        using var game = new TestGame();
+        string before = game.Player.Show();
+        Assert.StartsWith("Unknown command: jump", game.Do("jump"));
+        Assert.Equal("No button shown at UIMainMenu/NoSuchButton", game.Do("press UIMainMenu/NoSuchButton"));
+        Assert.Equal("No screen or component named UINothing", game.Do("press UINothing.ButtonPlay"));
+        Assert.Equal("UIVending is not shown", game.Do("press UIVending.ButtonSpin false"));
+        Assert.Equal(before, game.Player.Show());
+    }
+}

@@ -113,4 +113,69 @@ public class RunTests
         Assert.Equal(coins + game.Gs.board.pickups, game.Gs.coinsCount);
         Assert.Equal(game.Gs.board.pickups.ToString(), game.Gs.uiGame.pickupText.text);
     }
+
+    [Fact]
+    public void FirstRunTutorialTeachesTheSpinAndForgivesABadLanding()
+    {
+        using var game = new TestGame();
+        Assert.Contains("点击开始", game.Do("press UIMainMenu/ButtonPlay"));
+        game.Do("press UIGame.TutorialButtonPressed");
+        Assert.Contains("轻拍并保持旋转", game.Do("wait 1.5"));
+        Assert.Equal(0, Time.timeScale);
+
+        game.Do("press UIGame.TutorialButtonPressed");
+        game.Do("touch down");
+        game.Do("wait " + TooFar);
+        game.Do("touch up");
+        Assert.Contains("着陆时，确保你的冲浪板是对齐的", game.Do("wait 1"));
+        Assert.False(game.Gs.board.crashed);
+
+        game.Do("press UIGame.TutorialButtonPressed");
+        Assert.Contains("持续旋转", game.Do("wait 1.5"));
+        game.Do("press UIGame.TutorialButtonPressed");
+        Jump(game, OneFlip);
+        Assert.Contains("旋转得越高越好!", game.Do("show"));
+        Assert.True(game.Gs.tutorialComplete);
+        Assert.Equal(1, game.Gs.board.flipCount);
+    }
+
+    [Fact]
+    public void TrickButtonInTheAirScoresTheTrick()
+    {
+        using var game = new TestGame();
+        game.Gs.tutorialComplete = game.Gs.trickTutorialComplete = true;
+        game.Gs.data.tricks[2].unlocked = game.Gs.data.tricks[2].activated = true;
+        game.Do("press UIMainMenu/ButtonPlay");
+        Assert.True(game.Gs.uiGame.trickButtons[2].activeSelf);
+        Assert.False(game.Gs.uiGame.trickButtons[1].activeSelf);
+        game.Do("touch down");
+        game.Do("touch up");
+        WaitUntil(game, () => !game.Gs.board.onRamp);
+        game.Do("press UIGame/trickButtonsHolder/TrickButton2");
+        Assert.Equal("后挡板", game.Gs.uiGame.trickName.text);
+        WaitUntil(game, () => game.Gs.board.onRamp);
+        Assert.Equal(100, game.Gs.board.score);
+    }
+
+    [Fact]
+    public void PauseFreezesTheRunContinueResumesAndExitLeaves()
+    {
+        using var game = StartRun();
+        game.Do("wait 1");
+        game.Do("press UIGame.PauseButon");
+        Assert.True(game.Gs.uiGame.UIPause.activeSelf);
+        Vector3 position = game.Gs.board.transform.position;
+        game.Do("wait 1");
+        Assert.Equal(position, game.Gs.board.transform.position);
+
+        game.Do("press UIGame/UIPause/BgImage/ButtonContinue");
+        game.Do("wait 0.2");
+        Assert.NotEqual(position, game.Gs.board.transform.position);
+
+        game.Do("back");
+        game.Do("press UIGame/UIPause/BgImage/ButtonExit");
+        Assert.Equal(gameState.MainMenu, GameState.currentGameState);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(game.Gs.board.waiting);
+    }
 }

@@ -180,7 +180,12 @@ public class Board : MonoBehaviour
             lastPickupTime = Time.time;
             gs.SpawnPickup(new Vector3(transform.position.x, apex * 0.8f, LaneZ()), activeLane);
         }
-        if (gs.tutorialComplete && !gs.trickTutorialComplete && gs.data.GetActiveTrickCount() > 1)
+        if (!gs.tutorialComplete && (gs.uiGame.tutorialStep == 1 || gs.uiGame.tutorialStep == 2))
+        {
+            // Tap and hold to spin: the tutorial stops the take-off until the tap.
+            gs.uiGame.ContinueTutorial();
+        }
+        else if (gs.tutorialComplete && !gs.trickTutorialComplete && gs.data.GetActiveTrickCount() > 1)
         {
             gs.uiGame.StepNewTrick();
         }
@@ -188,7 +193,6 @@ public class Board : MonoBehaviour
 
     private void Fly(float _dt)
     {
-        float previousSpeed = verticalSpeed;
         verticalSpeed -= Gravity * _dt;
         float y = transform.position.y + verticalSpeed * _dt;
         maxHeight = Mathf.Max(maxHeight, y);
@@ -214,12 +218,6 @@ public class Board : MonoBehaviour
             // After the finger lifts the spin carries on, slowing to a stop over the inertia time.
             rotation += spinSpeed * gs.inertiaSpeedPercentage * (inertiaLeft / gs.inertiaDuration) * 360f * _dt;
             inertiaLeft -= _dt;
-        }
-
-        if (!gs.tutorialComplete && previousSpeed > 0 && verticalSpeed <= 0 && !spinning
-            && (gs.uiGame.tutorialStep == 1 || gs.uiGame.tutorialStep == 2))
-        {
-            gs.uiGame.ContinueTutorial();
         }
 
         if (y > 0)

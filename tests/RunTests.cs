@@ -178,4 +178,21 @@ public class RunTests
         Assert.Equal(1f, Time.timeScale);
         Assert.True(game.Gs.board.waiting);
     }
+
+    [Fact]
+    public void TapAtTheLipDoesAHandplantThatScoresWhenItsAnimationEnds()
+    {
+        using var game = StartRun();
+        Board board = game.Gs.board;
+        WaitUntil(game, () => !board.waiting && board.transform.position.x > 4f);
+        game.Do("touch down");
+        game.Do("touch up");
+        WaitUntil(game, () => board.currentTrick == 6);
+        Assert.Equal("单手倒立", game.Gs.uiGame.trickName.text);
+        Assert.Equal(0, board.jumpCount);
+        WaitUntil(game, () => board.currentTrick == 0, 2f);
+        Assert.Equal(150, board.score);
+        game.Do("wait 0.3");
+        Assert.True(board.transform.position.x < 4.5f);
+    }
 }

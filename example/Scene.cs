@@ -87,7 +87,7 @@ public static class Scene
         ("UIGameOver", "ButtonPlay", gameState.Game, "ButtonPlay"),
         ("UIGameOver", "MainMenuButton", gameState.MainMenu, "MainMenuButton"),
         ("UIGameOver", "ButtonVending", gameState.Vending, "ButtonVending"),
-        ("UIGameOver", "buttonSpinNow", gameState.Vending, null),
+        ("UIGameOver", "ButtonSpinNow", gameState.Vending, null),
         ("UISettings", "ButtonStore", gameState.Store, null),
     };
 
@@ -257,9 +257,10 @@ public static class Scene
         UIGameOver gameOver = ui.UIGameOver.GetComponent<UIGameOver>();
         gameOver.UIPerformanceBoost = Dialog(Node(gameOver.transform, "UIPerformanceBoost"));
         gameOver.infoHolder = Path(gameOver.transform, "InfoHolder");
-        gameOver.buttonSpinNow = Path(gameOver.transform, "buttonSpinNow");
+        gameOver.buttonSpinNow = Path(gameOver.transform, "ButtonSpinNow");
+        gameOver.buttonSpinNowText = Path(gameOver.transform, "ButtonSpinNow/SpinText").GetComponent<TextMeshProUGUI>();
         gameOver.vendingTutorialText = Path(gameOver.transform, "StepVending/VendingTutorialText");
-        gameOver.buttons = new[] { "ButtonPlay", "MainMenuButton", "ButtonVending", "buttonSpinNow" }.Select(b => Node(gameOver.transform, b)).ToArray();
+        gameOver.buttons = new[] { "ButtonPlay", "MainMenuButton", "ButtonVending", "ButtonSpinNow" }.Select(b => Node(gameOver.transform, b)).ToArray();
 
         UIMainMenu mainMenu = ui.UIMainMenu.GetComponent<UIMainMenu>();
         mainMenu.pinataButton = Path(mainMenu.transform, "pinataButton");

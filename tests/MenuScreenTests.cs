@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 using ElmeMex.Newsfeed;
 using UnityEngine;
 using Xunit;
@@ -290,14 +289,10 @@ public class MenuScreenTests
 
     // ---- GDPR (G22) ----
 
-    [DllImport("libc", EntryPoint = "setenv")]
-    static extern int SetNativeEnvironment(string name, string value, int overwrite);
-
     [Fact]
     public void ConsentAnswerIsKeptPostedAndShownInSettings()
     {
-        string log = Path.Combine(Path.GetTempPath(), "goliath-" + Guid.NewGuid() + ".log");
-        SetNativeEnvironment("GOLIATH_LOG", log, 1);
+        string log = TestGame.NewTrackerLog();
         using var game = new TestGame();
         Assert.Contains("[UISettings] 广告许可: 未选择", game.Do("press UIMainMenu/ButtonSettings"));
         Assert.False(game.Shown("UIGDPR"));
@@ -313,7 +308,7 @@ public class MenuScreenTests
             "PrivacyPolicyConsent Step=click ClickResult=gave_ad_permission Context=settings",
             "PrivacyPolicyConsent Step=click ClickResult=denied_ad_permission Context=settings",
         }, File.ReadAllLines(log));
-        SetNativeEnvironment("GOLIATH_LOG", "", 1);
+        TestGame.SetNativeEnvironment("GOLIATH_LOG", "", 1);
         File.Delete(log);
     }
 

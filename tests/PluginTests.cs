@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.InteropServices;
 using GalraFen;
 using GoliathSimple;
 using Xunit;
@@ -33,14 +32,10 @@ public class PluginTests
         Assert.Equal(string.Empty, PluginsUtils.GetUserId());
     }
 
-    [DllImport("libc", EntryPoint = "setenv")]
-    static extern int SetNativeEnvironment(string name, string value, int overwrite);
-
     [Fact]
     public void PostedEventLandsInTrackerLogAndDestroyedHandleFails()
     {
-        string log = Path.Combine(Path.GetTempPath(), "goliath-" + Guid.NewGuid() + ".log");
-        SetNativeEnvironment("GOLIATH_LOG", log, 1);
+        string log = TestGame.NewTrackerLog();
 
         IntPtr ev = Implementation.MatchCreate();
         Assert.Equal(Result.Success, Implementation.MatchSetMatchId(ev, "run-7"));

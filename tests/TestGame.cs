@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,7 @@ public sealed class TestGame : IDisposable
     /// <summary>Quits and starts again on the same save file: a new GameState and Data load it.</summary>
     public void Restart()
     {
+        Assert.Empty(Host.exceptions);
         Player = new Player(SavePath, developmentBuild);
     }
 
@@ -39,6 +41,17 @@ public sealed class TestGame : IDisposable
     public T Ui<T>(string screen) where T : Component => Screen(screen).GetComponent<T>();
 
     public bool Shown(string screen) => Screen(screen).activeInHierarchy;
+
+    [DllImport("libc", EntryPoint = "setenv")]
+    public static extern int SetNativeEnvironment(string name, string value, int overwrite);
+
+    /// <summary>Points the native tracker's log (GOLIATH_LOG, read by native code) at a new file.</summary>
+    public static string NewTrackerLog()
+    {
+        string log = Path.Combine(Path.GetTempPath(), "goliath-" + Guid.NewGuid() + ".log");
+        SetNativeEnvironment("GOLIATH_LOG", log, 1);
+        return log;
+    }
 
     public void Dispose()
     {

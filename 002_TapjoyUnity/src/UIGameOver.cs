@@ -285,7 +285,6 @@ public class UIGameOver : MonoBehaviour {
 
 		//7、自动售货机
 		transform.Find("ButtonSpinNow/Text (1)").GetComponent<TextMeshProUGUI>().text="自动售货机";
-		transform.Find("ButtonSpinNow/SpinText").GetComponent<TextMeshProUGUI>().text="旋转可用!";
 
 		//8、获得免费奖品
 		transform.Find("StepVending/VendingTutorialText").GetComponent<TextMeshProUGUI>().text="免费奖品!";

@@ -160,6 +160,7 @@ public static class Scene
                 button.GetComponent<Button>().onClick.AddListener(() => handler.Invoke(screen, null));
             }
             button.AddComponent<StateTransition>().selection = transition.state;
+            button.AddComponent<ButtonSquash>();
         }
         gs.uiGame = gs.gameUI.UIGame.GetComponent<UIGame>();
 
@@ -210,6 +211,8 @@ public static class Scene
         GameObject cameraObject = Node(root.transform, "MainCamera");
         gs.mainCamera = cameraObject.AddComponent<Camera>();
         MainCamera mainCamera = cameraObject.AddComponent<MainCamera>();
+        cameraObject.AddComponent<DepthTexture>();
+        cameraObject.AddComponent<EnableCameraDepthInForward>();
         mainCamera.target = board.gameObject;
         mainCamera.cameraBounds = ramp.cameraBounds[0];
         mainCamera.rampBounds = ramp.rampBounds[0];

@@ -26,3 +26,19 @@ public class StartTests
         Assert.Equal(before, game.Player.Show());
     }
 }
+
+public class SceneHelperTests
+{
+    [Fact]
+    public void ButtonPopsWhilePressedAndSettlesWhenReleased()
+    {
+        using var game = new TestGame();
+        UnityEngine.GameObject play = game.Screen("UIMainMenu").transform.Find("ButtonPlay").gameObject;
+        var trigger = play.GetComponent<UnityEngine.EventSystems.EventTrigger>();
+        trigger.triggers[0].callback.Invoke(new UnityEngine.EventSystems.PointerEventData());
+        game.Do("wait 0.1");
+        Assert.True(play.transform.localScale.x > 1.05f);
+        trigger.triggers[1].callback.Invoke(new UnityEngine.EventSystems.PointerEventData());
+        Assert.Equal(1f, play.transform.localScale.x);
+    }
+}

@@ -131,6 +131,7 @@ public class GameState : MonoBehaviour
         AN_Billing.Connect(products => data.InitLocalisedPrices(products));
         gameUI.UILoadingScreen.SetActive(false);
         gameUI.ChangeState(gameState.MainMenu);
+        mainCamera.GetComponent<MainCamera>().InitMenu();
     }
 
     void Update()

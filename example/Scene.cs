@@ -304,9 +304,9 @@ public static class Scene
         deck.buttonTricks = (Button)Make(deck.transform.Find("Deck"), "ButtonTricks", typeof(Button));
 
         UISettings settings = ui.UISettings.GetComponent<UISettings>();
-        settings.soundToggle = Toggle(settings.transform, "SoundToggle");
-        settings.musicToggle = Toggle(settings.transform, "MusicToggle");
-        settings.leftHandedToggle = Toggle(settings.transform, "LeftHandedToggle");
+        settings.soundToggle = Toggle(settings.transform, "SoundToggle", "声音");
+        settings.musicToggle = Toggle(settings.transform, "MusicToggle", "音乐");
+        settings.leftHandedToggle = Toggle(settings.transform, "LeftHandedToggle", "左手");
 
         UIDebug debug = ui.UIDebug.GetComponent<UIDebug>();
         debug.pages = new[] { Node(debug.transform, "Page1"), Node(debug.transform, "Page2") };
@@ -420,11 +420,12 @@ public static class Scene
         return go;
     }
 
-    static UIToggle Toggle(Transform parent, string name)
+    static UIToggle Toggle(Transform parent, string name, string label)
     {
         GameObject go = Node(parent, name);
-        Text(Path(go.transform, "ImageOn/TextOn"));
-        Text(Path(go.transform, "ImageOff/TextOff"));
+        Text(Node(go.transform, "Label")).GetComponent<TextMeshProUGUI>().text = label;
+        Text(Path(go.transform, "ImageOn/TextOn")).GetComponent<TextMeshProUGUI>().text = "开";
+        Text(Path(go.transform, "ImageOff/TextOff")).GetComponent<TextMeshProUGUI>().text = "关";
         return go.AddComponent<UIToggle>();
     }
 

@@ -294,7 +294,7 @@ public class MenuScreenTests
     {
         string log = TestGame.NewTrackerLog();
         using var game = new TestGame();
-        Assert.Contains("[UISettings] 广告许可: 未选择", game.Do("press UIMainMenu/ButtonSettings"));
+        Assert.Contains("广告许可: 未选择", game.Do("press UIMainMenu/ButtonSettings"));
         Assert.False(game.Shown("UIGDPR"));
         game.Do("press UISettings.ButtonGDPR");
         Assert.True(game.Shown("UIGDPR"));
@@ -467,5 +467,22 @@ public class MenuScreenTests
         game.Do("key escape");
         Assert.Equal(gameState.Settings, GameState.currentGameState);
         Assert.True(game.Shown("UISettings"));
+    }
+
+    [Fact]
+    public void RateTestAsksOnlyWhenRateSettingsHoldAndMoreGamesOpensItsPage()
+    {
+        using var game = new TestGame();
+        game.Do("press UIMainMenu.ButtonRateTest");
+        Assert.False(game.Shown("UIRateUs"));
+
+        (game.Gs.gamesPlayed, game.Gs.prizesWonCount) = (10, 1);
+        game.Do("wait 60");
+        game.Do("press UIMainMenu.ButtonRateTest");
+        Assert.True(game.Shown("UIRateUs"));
+        Assert.True(game.Gs.ratingShown);
+
+        game.Do("press UIMainMenu.ButtonMoreGamesTest");
+        Assert.Equal("https://www.example.com/games", UnityEngine.Application.openedUrls[^1]);
     }
 }

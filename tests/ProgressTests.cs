@@ -75,7 +75,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void SoundSwitchedOffIsSavedAndReadBack()
+    public void SoundAndMusicSwitchedOffAreSavedAndReadBack()
     {
         using var game = new TestGame();
         game.Do("press UIMainMenu/ButtonSettings");
@@ -83,8 +83,14 @@ public class ProgressTests
         Assert.False(game.Gs.soundOn);
         Assert.True(game.Ui<UISettings>("UISettings").soundToggle.transform.Find("ImageOff").gameObject.activeSelf);
 
+        Assert.True(game.Gs.music.isPlaying);
+        game.Do("press UISettings.ButtonMusic");
+        game.Do("wait 1.1");
+        Assert.False(game.Gs.music.isPlaying);
+
         game.Restart();
         Assert.False(game.Gs.soundOn);
+        Assert.False(game.Gs.musicOn);
         game.Do("press UIMainMenu/ButtonSettings");
         Assert.False(game.Ui<UISettings>("UISettings").soundToggle.isOn);
     }

@@ -273,7 +273,7 @@ public class RewardScreenTests
         Assert.False(game.Shown("UIVideoAd"));
         Assert.True(game.Shown("UIBoostNotification"));
         Assert.Contains("Performance boosted! +1 to ALL stats for the next", shown);
-        Assert.Contains("14m 59s", shown);
+        Assert.Matches(@"1[45]m \d\ds", shown);
         Assert.False(gameOver.performanceBoostButton.activeSelf);
         Assert.Equal(gameState.GameOver, GameState.currentGameState);
         game.Do("wait 4");

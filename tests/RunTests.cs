@@ -43,6 +43,7 @@ public class RunTests
     [Fact]
     public void RunWithTouchScoresAndGameOverShowsIt()
     {
+        string log = TestGame.NewTrackerLog();
         using var game = StartRun();
         Jump(game, OneFlip);
         Assert.Equal(100, game.Gs.board.score);
@@ -62,6 +63,7 @@ public class RunTests
         Assert.Equal("1", gameOver.flipsText.text);
         Assert.True(gameOver.newRecord.activeSelf);
         Assert.Equal(1, game.Gs.gamesPlayed);
+        Assert.Matches("^Match MatchId=[0-9a-f-]+ score=100 location=flipskater.iap.location01$", System.IO.File.ReadAllText(log).Trim());
 
         game.Do("wait 2");
         game.Restart();

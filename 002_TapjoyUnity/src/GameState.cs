@@ -234,7 +234,7 @@ public class GameState : MonoBehaviour
                 order.RemoveAt(pick);
             }
         }
-        repeatableCounter = EncryptedPlayerPrefs.GetInt("repeatableCounter", 1);
+        repeatableCounter = EncryptedPlayerPrefs.GetInt("repeatableCounter", 0);
         pinataCount = EncryptedPlayerPrefs.GetInt("pinataCount", 0);
         rated = EncryptedPlayerPrefs.GetInt("rated", 0) == 1;
         ratingDismissedCount = EncryptedPlayerPrefs.GetInt("ratingDismissedCount", 0);

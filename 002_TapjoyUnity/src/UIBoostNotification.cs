@@ -11,7 +11,7 @@ public class UIBoostNotification : MonoBehaviour
 	private void Update()
 	{
 		DateTime startBoostDate = DateTime.UtcNow;
-		TimeSpan boostUI = DateTime.UtcNow.AddSeconds(GameState.Instance.performanceBoostTimer) - startBoostDate;
+		TimeSpan boostUI = startBoostDate.AddSeconds(GameState.Instance.performanceBoostTimer) - startBoostDate;
 		if (boostUI.TotalSeconds > 0.0)
 		{
 			infoText.text = "Performance boosted!\n+1 to ALL stats for the next";

@@ -417,6 +417,8 @@ public class MenuScreenTests
         Assert.Equal(1.5f, game.Gs.gameSpeed);
         game.Do("press UIDebug.OnKeepSpeedToggleChanged keepSpeedToggle=true");
         Assert.True(game.Gs.keepSpeed);
+        game.Do("press UIDebug.TrickButtonPos 2");
+        Assert.Equal(2, game.Gs.trickButtonPos);
 
         game.Do("press UIDebug.ButtonPreset1");
         Assert.Equal(1.2f, game.Gs.gameSpeed);
@@ -484,5 +486,19 @@ public class MenuScreenTests
 
         game.Do("press UIMainMenu.ButtonMoreGamesTest");
         Assert.Equal("https://www.example.com/games", UnityEngine.Application.openedUrls[^1]);
+    }
+
+    [Fact]
+    public void MapOpenedFromBoardsKeepsTheBoardsScreenBackTarget()
+    {
+        using var game = new TestGame();
+        game.Do("press UIDeck/Deck/ButtonMap");
+        game.Do("press UIDeck/Deck/ButtonCharacter");
+        game.Do("press UIDeck/Deck/ButtonHome");
+        game.Do("press UIMainMenu/ButtonVendingMachine");
+        game.Do("press GameUI.ChangeState Board");
+        Assert.Equal(gameState.Vending, game.Ui<UIBoard>("UIBoard").previousGameState);
+        game.Do("press UIDeck/Deck/ButtonMap");
+        Assert.Equal(gameState.Vending, game.Ui<UIMap>("UIMap").previousGameState);
     }
 }

@@ -286,6 +286,7 @@ public class RewardScreenTests
         Assert.Equal(0, game.Gs.performanceBoostTimer);
         Assert.True(game.Shown("UIBoostNotification"));
         Assert.Contains("Performance boost finished!", shown);
+        Assert.Contains(SoundManager.Instance.sfxs, s => s.activeSelf && s.GetComponent<UnityEngine.AudioSource>().clip == SoundManager.Instance.sfx_statBoost_ended);
     }
 
     [Fact]

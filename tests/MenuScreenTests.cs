@@ -441,10 +441,10 @@ public class MenuScreenTests
     // ---- Android Back (G32) ----
 
     [Fact]
-    public void BackQuitsFromMainMenuAndReturnsToItFromCharacterMapAndSettings()
+    public void BackQuitsFromMainMenuAndReturnsToItFromTheMenuScreens()
     {
         using var game = new TestGame();
-        foreach (string open in new[] { Deck + "Character", Deck + "Map", "press UIMainMenu/ButtonSettings" })
+        foreach (string open in new[] { Deck + "Character", Deck + "Map", Deck + "Boards", "press UIMainMenu/ButtonSettings", "press UIMainMenu/ButtonStore" })
         {
             game.Do(open);
             Assert.False(game.Shown("UIMainMenu"));

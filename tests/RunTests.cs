@@ -197,4 +197,18 @@ public class RunTests
         game.Do("wait 0.3");
         Assert.True(board.transform.position.x < 4.5f);
     }
+
+    [Fact]
+    public void BackDeclinesSaveMeThenLeavesGameOverForTheMenu()
+    {
+        using var game = StartRun();
+        Jump(game, TooFar);
+        game.Do("wait 2");
+        game.Do("back");
+        Assert.Equal(gameState.GameOver, GameState.currentGameState);
+        game.Do("wait 1");
+        game.Do("back");
+        Assert.Equal(gameState.MainMenu, GameState.currentGameState);
+        Assert.True(game.Gs.board.waiting);
+    }
 }

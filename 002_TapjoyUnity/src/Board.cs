@@ -46,6 +46,7 @@ public class Board : MonoBehaviour
     public int saveMeCount;
 
     private int characterId = -1;
+    private int boardId = -1;
     private int runId;
     private bool runEnded;
     private float direction = 1f;
@@ -90,10 +91,14 @@ public class Board : MonoBehaviour
             character.GetComponent<GameCharacter>().SetRimLight(gs.rimLightOn);
             anim = character.GetComponentInChildren<Animator>();
         }
-        GameObject boardModel = Instantiate(Resources.Load(GameState.prefabsPath + gs.data.GetBoard(gs.data.selectedBoardId).prefab_name), Vector3.zero, Quaternion.identity) as GameObject;
-        model.GetComponent<MeshFilter>().mesh = boardModel.GetComponent<MeshFilter>().mesh;
-        model.GetComponent<MeshRenderer>().material = boardModel.GetComponent<MeshRenderer>().material;
-        DestroyImmediate(boardModel);
+        if (boardId != gs.data.selectedBoardId)
+        {
+            boardId = gs.data.selectedBoardId;
+            GameObject boardModel = Instantiate(Resources.Load(GameState.prefabsPath + gs.data.GetBoard(boardId).prefab_name), Vector3.zero, Quaternion.identity) as GameObject;
+            model.GetComponent<MeshFilter>().mesh = boardModel.GetComponent<MeshFilter>().mesh;
+            model.GetComponent<MeshRenderer>().material = boardModel.GetComponent<MeshRenderer>().material;
+            DestroyImmediate(boardModel);
+        }
     }
 
     public IEnumerator DropIn()

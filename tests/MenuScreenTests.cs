@@ -38,7 +38,7 @@ public class MenuScreenTests
 
     static ShopButton Item(Transform holder, int index) => holder.GetChild(index).GetComponent<ShopButton>();
 
-    // ---- Main menu (G2) ----
+    // ---- Main menu ----
 
     [Fact]
     public void PinataCountdownShowsMinutesHoursOrReady()
@@ -98,7 +98,7 @@ public class MenuScreenTests
         Assert.True(dev.Ui<UIMainMenu>("UIMainMenu").buttonDebug.activeSelf);
     }
 
-    // ---- Characters (G12-G14) ----
+    // ---- Characters ----
 
     [Fact]
     public void SelectUnlockedCharacterMovesTheCheckMark()
@@ -204,7 +204,7 @@ public class MenuScreenTests
         Assert.Contains("| 托尼 |", shown);
     }
 
-    // ---- Tricks (G15) ----
+    // ---- Tricks ----
 
     [Fact]
     public void TrickTurnsOnAndOffAndIsSavedWithSaveBase()
@@ -218,7 +218,7 @@ public class MenuScreenTests
 
         game.Do("press UITrick.ActivateTrickToggle");
         Assert.True(game.Gs.data.tricks[1].activated);
-        Assert.True(screen.activateTrickToggle.isOn);
+        Assert.True(screen.activateTrickToggle.transform.Find("ImageOn").gameObject.activeSelf);
         Assert.True(Item(screen.itemsSlotsHolder, 1).checkEnabledImage.enabled);
         game.Do("press UITrick.ActivateTrickToggle");
         Assert.False(game.Gs.data.tricks[1].activated);
@@ -257,7 +257,7 @@ public class MenuScreenTests
         Assert.True(game.Shown("UIMainMenu"));
     }
 
-    // ---- Map (G16) ----
+    // ---- Map ----
 
     [Fact]
     public void SelectUnlockedLocationGoesBackToMainMenu()
@@ -287,7 +287,7 @@ public class MenuScreenTests
         Assert.True(game.Shown("UIMap"));
     }
 
-    // ---- GDPR (G22) ----
+    // ---- GDPR ----
 
     [Fact]
     public void ConsentAnswerIsKeptPostedAndShownInSettings()
@@ -312,7 +312,7 @@ public class MenuScreenTests
         File.Delete(log);
     }
 
-    // ---- Rate us (G21) ----
+    // ---- Rate us ----
 
     /// <summary>A player who has won a prize and played 10 games: the main menu asks for a rating.</summary>
     static string ReopenMenuAsKeenPlayer(TestGame game)
@@ -379,7 +379,7 @@ public class MenuScreenTests
         Assert.Equal(1, game.Gs.ratingDismissedCount);
     }
 
-    // ---- Settings → Other (G25) ----
+    // ---- Settings → Other ----
 
     [Fact]
     public void OtherPageOpensCompanyPagesAndTeamPage()
@@ -405,7 +405,7 @@ public class MenuScreenTests
         Assert.True(game.Shown("UISettings"));
     }
 
-    // ---- Debug menu (G29) ----
+    // ---- Debug menu ----
 
     [Fact]
     public void DebugMenuTunesValuesPresetsAndResetsAreSavedAndCloseReturns()
@@ -438,7 +438,7 @@ public class MenuScreenTests
         Assert.Equal(5, game.Gs.cameraMode);
     }
 
-    // ---- Android Back (G32) ----
+    // ---- Android Back ----
 
     [Fact]
     public void BackQuitsFromMainMenuAndReturnsToItFromTheMenuScreens()

@@ -22,14 +22,12 @@ public class PluginTests
     }
 
     [Fact]
-    public void PluginsUtilsReportBuildApplicationAndUser()
+    public void PluginsUtilsReportTheBuild()
     {
         UnityEngine.Debug.isDebugBuild = true;
         Assert.True(PluginsUtils.IsDevelopmentBuild());
         UnityEngine.Debug.isDebugBuild = false;
         Assert.False(PluginsUtils.IsDevelopmentBuild());
-        Assert.Equal("com.example.topskater", PluginsUtils.GetApplicationId());
-        Assert.Equal(string.Empty, PluginsUtils.GetUserId());
     }
 
     [Fact]

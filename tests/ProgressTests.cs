@@ -92,6 +92,6 @@ public class ProgressTests
         Assert.False(game.Gs.soundOn);
         Assert.False(game.Gs.musicOn);
         game.Do("press UIMainMenu/ButtonSettings");
-        Assert.False(game.Ui<UISettings>("UISettings").soundToggle.isOn);
+        Assert.False(game.Ui<UISettings>("UISettings").soundToggle.transform.Find("ImageOn").gameObject.activeSelf);
     }
 }

@@ -106,8 +106,11 @@ public class RunTests
     public void PickupInBoardsLaneAddsCoinOneInAnotherLaneDoesNot()
     {
         using var game = StartRun();
-        Pickup inLane = game.Gs.SpawnPickup(new Vector3(5, 2, 0), 0);
-        Pickup otherLane = game.Gs.SpawnPickup(new Vector3(5, 2, 3), 1);
+        game.Gs.SpawnPickup(new Vector3(5, 2, 0), 0);
+        game.Gs.SpawnPickup(new Vector3(5, 2, 3), 1);
+        var spawned = (System.Collections.Generic.List<Pickup>)typeof(GameState).GetField("pickups", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game.Gs);
+        Pickup inLane = spawned.Find(p => p.active && p.lane == 0 && p.transform.position.x == 5);
+        Pickup otherLane = spawned.Find(p => p.active && p.lane == 1);
         int coins = game.Gs.coinsCount;
         Jump(game, OneFlip);
         Assert.False(inLane.active);

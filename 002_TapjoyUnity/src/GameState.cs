@@ -437,7 +437,7 @@ public class GameState : MonoBehaviour
         locationModel.SetActive(true);
     }
 
-    public Pickup SpawnPickup(Vector3 _position, int _lane)
+    public void SpawnPickup(Vector3 _position, int _lane)
     {
         Pickup pickup = pickups.Find(p => !p.gameObject.activeSelf);
         if (pickup == null)
@@ -448,7 +448,6 @@ public class GameState : MonoBehaviour
         pickup.transform.position = _position;
         pickup.gameObject.SetActive(true);
         pickup.Init(_lane, true);
-        return pickup;
     }
 
     public void ClearPickups()

@@ -11,8 +11,6 @@ public class TopSkaterRate
 
     public RateSettings settings = new RateSettings
     {
-        WillUseNativePopup = false,
-        Texts = new RateTexts { Question = "你喜欢这个游戏吗?" },
         MinimumActiveTimePerSession = 60f,
         QuestionLimitPerVersion = 3,
         MinimumSessionStarts = 10,
@@ -30,7 +28,6 @@ public class TopSkaterRate
             Debug.Log("Rate popup: conditions not met");
             return;
         }
-        Debug.Log(settings.Texts.Question);
         gs.gameUI.UIRateUs.GetComponent<UIRateUs>().Init();
         gs.gameUI.UIRateUs.GetComponent<UIDialogue>().Show();
     }

@@ -5,11 +5,8 @@ using UnityEngine;
 /// </summary>
 public class UIToggle : MonoBehaviour
 {
-    public bool isOn;
-
     public void SetOn(bool _on)
     {
-        isOn = _on;
         transform.Find("ImageOn").gameObject.SetActive(_on);
         transform.Find("ImageOff").gameObject.SetActive(!_on);
     }

@@ -16,7 +16,6 @@ namespace SA.Android.Vending.Billing
 {
     public class AN_Product
     {
-        public AN_Product() { }
         public AN_Product(string productId, string price) { ProductId = productId; Price = price; }
 
         public string ProductId { get; set; }
@@ -29,7 +28,6 @@ namespace SA.Android.GMS.Common
     public static class ConnectionResult
     {
         public const int SUCCESS = 0;
-        public const int SERVICE_MISSING = 1;
     }
 
     public static class AN_GoogleApiAvailability

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-    public enum TextAlignmentOptions { Left = 4097, Center = 4098, Right = 4100 }
+    public enum TextAlignmentOptions { Left = 4097, Right = 4100 }
 
     public class TMP_Text : Graphic
     {

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        public AndroidJavaObject() { }
         public AndroidJavaObject(string className) { this.className = className; }
 
         internal readonly string className;

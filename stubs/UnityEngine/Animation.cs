@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator, RuntimeAnimatorController, AnimationClip and AnimationEvent: records parameters, plays clip time and fires events.
+// Stand-in for Unity's Animator, RuntimeAnimatorController, AnimationClip and AnimationEvent: plays clip time and fires events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,23 +33,16 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Records the state, parameters and triggers. When enabled it starts the controller's first clip; each frame the clip
+    /// When enabled it starts the controller's first clip; each frame the clip
     /// time grows by scaled delta * speed and each event whose time is passed fires once, calling functionName on the
     /// MonoBehaviours of this GameObject.
     /// </summary>
     public class Animator : Behaviour
     {
-        [NonSerialized] readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
-        [NonSerialized] readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         [NonSerialized] readonly HashSet<AnimationEvent> fired = new HashSet<AnimationEvent>();
         [NonSerialized] AnimationClip clip;
         [NonSerialized] float clipTime;
         RuntimeAnimatorController controller;
-
-        /// <summary>The last state passed to Play.</summary>
-        [NonSerialized] public string currentState;
-        /// <summary>Every SetTrigger call, in order.</summary>
-        [NonSerialized] public List<string> triggers = new List<string>();
 
         public float speed { get; set; } = 1f;
 
@@ -59,22 +52,19 @@ namespace UnityEngine
             set { controller = value; if (live) StartClip(controller?.animationClips.FirstOrDefault()); }
         }
 
-        public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
-        public float GetLayerWeight(int layerIndex) => layerWeights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1f : 0f;
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
-        /// <summary>Records the trigger; as its transition, a clip of that name, if the controller has one, starts playing.</summary>
+        /// <summary>Layers and parameters only blend what is drawn; nothing is drawn here.</summary>
+        public void SetLayerWeight(int layerIndex, float weight) { }
+        public void SetFloat(string name, float value) { }
+        /// <summary>As the trigger's transition, a clip of that name, if the controller has one, starts playing.</summary>
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
             var named = controller?.animationClips.FirstOrDefault(c => c != null && c.name == name);
             if (named != null) StartClip(named);
         }
 
-        /// <summary>Records the state; a clip of that name, if the controller has one, starts playing.</summary>
+        /// <summary>A clip of that name, if the controller has one, starts playing.</summary>
         public void Play(string stateName)
         {
-            currentState = stateName;
             var named = controller?.animationClips.FirstOrDefault(c => c != null && c.name == stateName);
             if (named != null) StartClip(named);
         }

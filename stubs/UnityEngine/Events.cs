@@ -19,7 +19,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
 
         internal override UnityEventBase Clone(Func<Delegate, Delegate> remap)
@@ -35,7 +34,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
 
         internal override UnityEventBase Clone(Func<Delegate, Delegate> remap)

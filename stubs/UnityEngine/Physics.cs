@@ -15,7 +15,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
         public override Bounds bounds
@@ -23,31 +22,27 @@ namespace UnityEngine
             get
             {
                 var scale = transform.lossyScale;
-                var offset = new Vector3(center.x * scale.x, center.y * scale.y, center.z * scale.z);
-                return new Bounds(transform.position + offset, Abs(new Vector3(size.x * scale.x, size.y * scale.y, size.z * scale.z)));
+                return new Bounds(transform.position, Abs(new Vector3(size.x * scale.x, size.y * scale.y, size.z * scale.z)));
             }
         }
     }
 
+    /// <summary>A sphere of radius 0.5.</summary>
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
+        public override Bounds bounds => Sphere(transform);
 
-        public override Bounds bounds => Sphere(transform, center, radius);
-
-        internal static Bounds Sphere(Transform t, Vector3 center, float radius)
+        internal static Bounds Sphere(Transform t)
         {
-            var scale = t.lossyScale;
-            float r = radius * MaxAbs(scale) * 2f;
-            return new Bounds(t.position + new Vector3(center.x * scale.x, center.y * scale.y, center.z * scale.z), new Vector3(r, r, r));
+            float r = MaxAbs(t.lossyScale);
+            return new Bounds(t.position, new Vector3(r, r, r));
         }
     }
 
     /// <summary>Treated as a sphere of radius 0.5.</summary>
     public class CapsuleCollider : Collider
     {
-        public override Bounds bounds => SphereCollider.Sphere(transform, Vector3.zero, 0.5f);
+        public override Bounds bounds => SphereCollider.Sphere(transform);
     }
 
     public class Rigidbody : Component

@@ -5,9 +5,5 @@ namespace ElmeMex.Rate.Settings
 	/// </summary>
 	public class RateTexts
 	{
-		/// <summary>
-		/// The popup's question, eg. 'Do you like this game ?'
-		/// </summary>
-		public string Question { get; set; }
 	}
 }

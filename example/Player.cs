@@ -36,7 +36,19 @@ public class Player
         {
             Host.Step(Frame);
         }
-        quit |= AndroidJavaClass.staticCalls.Contains("org.roid.sharp.ILBridge.exit");
+        if (!quit && AndroidJavaClass.staticCalls.Contains("org.roid.sharp.ILBridge.exit"))
+        {
+            Quit();
+        }
+    }
+
+    /// <summary>
+    /// The app leaves: the engine sends the scripts its pause and quit messages, and the console ends.
+    /// </summary>
+    public void Quit()
+    {
+        quit = true;
+        Host.Quit();
     }
 
     public void Wait(float seconds)
@@ -94,7 +106,7 @@ public class Player
             case "show":
                 break;
             case "quit":
-                quit = true;
+                Quit();
                 return "bye";
             case "help":
                 return Help;

@@ -17,5 +17,9 @@ public static class Program
         {
             Console.WriteLine(player.Execute(line));
         }
+        if (!player.quit)
+        {
+            player.Quit();
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using SA.Android.Vending.Billing;
 using Xunit;
 
@@ -19,6 +21,39 @@ public class ProgressTests
         Assert.Equal(2, game.Gs.pinataCount);
         Assert.True(game.Gs.data.GetCharacter(1).unlocked);
         Assert.Contains("[UICurrency] 4 | 123", game.Player.Show());
+    }
+
+    [Fact]
+    public void SaveFileHoldsNoPlainEntryAndAnEditedValueReadsAsDefault()
+    {
+        using var game = new TestGame();
+        game.Do("press GameState.ShowAd 0");
+        string[] lines = File.ReadAllLines(game.SavePath);
+        Assert.DoesNotContain(lines, line => line.Contains("coins") || line.EndsWith("\t25"));
+        game.Restart();
+        Assert.Equal(25, game.Gs.coinsCount);
+
+        File.WriteAllLines(game.SavePath, lines.Select(line => line[..^50] + (line[^50] == 'A' ? 'B' : 'A') + line[^49..]));
+        game.Restart();
+        Assert.Equal(0, game.Gs.coinsCount);
+    }
+
+    [Fact]
+    public void SelectionMadeJustBeforeLeavingIsThereAtTheNextStart()
+    {
+        using var game = new TestGame();
+        game.Gs.data.locations[1].unlocked = true;
+        game.Do("press UIDeck/Deck/ButtonMap");
+        game.Do("press UIMap.ButtonSelect flipskater.iap.location03");
+        game.Do("back");
+        game.Restart();
+        Assert.Equal(2, game.Gs.data.selectedLocationId);
+
+        game.Do("press UIDeck/Deck/ButtonMap");
+        game.Do("press UIMap.ButtonSelect flipskater.iap.location01");
+        game.Do("quit");
+        game.Restart();
+        Assert.Equal(0, game.Gs.data.selectedLocationId);
     }
 
     [Fact]

@@ -279,16 +279,34 @@ public class GameState : MonoBehaviour
 
     public void WriteTimestamp(string _key, DateTime _time)
     {
-        PlayerPrefs.SetString(_key, _time.ToBinary().ToString(CultureInfo.InvariantCulture));
+        EncryptedPlayerPrefs.SetString(_key, _time.ToBinary().ToString(CultureInfo.InvariantCulture));
     }
 
     public DateTime ReadTimestamp(string _key, DateTime _defaultTime)
     {
-        if (!PlayerPrefs.HasKey(_key))
+        string binary = EncryptedPlayerPrefs.GetString(_key, null);
+        if (binary == null)
         {
             return _defaultTime;
         }
-        return DateTime.FromBinary(long.Parse(PlayerPrefs.GetString(_key, "0"), CultureInfo.InvariantCulture));
+        return DateTime.FromBinary(long.Parse(binary, CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>
+    /// Unity's messages when the app goes to the background and when it quits: what changed since
+    /// the last save is saved.
+    /// </summary>
+    void OnApplicationPause(bool _pause)
+    {
+        if (_pause)
+        {
+            SaveBase();
+        }
+    }
+
+    void OnApplicationQuit()
+    {
+        SaveBase();
     }
 
     #endregion

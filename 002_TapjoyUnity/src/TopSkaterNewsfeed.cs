@@ -34,13 +34,13 @@ public class TopSkaterNewsfeed
 
     private List<NewsfeedMessage> GetUnread(bool _urgentOnly)
     {
-        string read = "," + PlayerPrefs.GetString(ReadKey, string.Empty) + ",";
+        string read = "," + EncryptedPlayerPrefs.GetString(ReadKey, string.Empty) + ",";
         return NewsfeedServer.Fetch().FindAll(m => (m.urgent || !_urgentOnly) && !read.Contains("," + m.id + ","));
     }
 
     private void Show(List<NewsfeedMessage> _messages)
     {
-        string read = PlayerPrefs.GetString(ReadKey, string.Empty);
+        string read = EncryptedPlayerPrefs.GetString(ReadKey, string.Empty);
         foreach (NewsfeedMessage message in _messages)
         {
             Debug.Log("Newsfeed: " + message.text);
@@ -49,6 +49,6 @@ public class TopSkaterNewsfeed
                 read += (read.Length > 0 ? "," : string.Empty) + message.id;
             }
         }
-        PlayerPrefs.SetString(ReadKey, read);
+        EncryptedPlayerPrefs.SetString(ReadKey, read);
     }
 }

@@ -86,6 +86,15 @@ namespace UnityEngine
         /// <summary>Tells the scene's listeners that the scene has loaded, as Unity does after its objects woke.</summary>
         public static void SceneLoaded() => SceneManagement.SceneManager.Loaded();
 
+        /// <summary>The app leaves: live behaviours get OnApplicationPause(true), then OnApplicationQuit, as Unity sends them.</summary>
+        public static void Quit()
+        {
+            foreach (var b in Live<MonoBehaviour>())
+                if (b.live) b.SendMessage("OnApplicationPause", true);
+            foreach (var b in Live<MonoBehaviour>())
+                if (b.live) b.SendMessage("OnApplicationQuit");
+        }
+
         public static void PressKey(KeyCode key) => Input.keysDown.Add(key);
 
         public static void MouseDown(Vector3 position)

@@ -119,6 +119,10 @@ public static class Scene
 
         GameObject root = new GameObject("Scene");
         root.SetActive(false);
+        // Made first, so its Start builds the sound pool before GameState.Start opens the menu.
+        SoundManager sound = Node(root.transform, "SoundManager").AddComponent<SoundManager>();
+        sound.sfxs = new GameObject[0];
+        Wire(sound);
         GameState gs = Node(root.transform, "GameState").AddComponent<GameState>();
         gs.music = gs.gameObject.AddComponent<AudioSource>();
         gs.music.clip = new AudioClip("music", 120f);
@@ -163,9 +167,6 @@ public static class Scene
             button.AddComponent<ButtonSquash>();
         }
         gs.uiGame = gs.gameUI.UIGame.GetComponent<UIGame>();
-
-        SoundManager sound = Node(root.transform, "SoundManager").AddComponent<SoundManager>();
-        Wire(sound);
 
         gs.environment = Node(root.transform, "Environment");
         gs.environment.AddComponent<AudioSource>().clip = new AudioClip("ambience", 60f);
@@ -249,6 +250,11 @@ public static class Scene
         game.stepCombineTricks = Path(game.transform, "StepCombineTricks");
         game.stepNewTrick = Path(game.transform, "StepNewTrick");
         Path(game.transform, "TrickInfo_OLD").SetActive(false);
+        game.trickInfo = Node(game.transform, "trickInfo");
+        game.trickName = (TextMeshProUGUI)Make(game.trickInfo.transform, "trickName", typeof(TextMeshProUGUI));
+        game.trickScore = (TextMeshProUGUI)Make(game.trickInfo.transform, "trickScore", typeof(TextMeshProUGUI));
+        game.trickMultiplier = (TextMeshProUGUI)Make(game.trickInfo.transform, "trickMultiplier", typeof(TextMeshProUGUI));
+        game.pickupText = Path(game.transform, "PickupsText").GetComponent<TextMeshProUGUI>();
         game.trickButtons = new GameObject[data.tricks.Count];
         for (int i = 0; i < game.trickButtons.Length; i++)
         {
@@ -263,6 +269,7 @@ public static class Scene
         gameOver.buttonSpinNow = Path(gameOver.transform, "ButtonSpinNow");
         gameOver.buttonSpinNowText = Path(gameOver.transform, "ButtonSpinNow/SpinText").GetComponent<TextMeshProUGUI>();
         gameOver.vendingTutorialText = Path(gameOver.transform, "StepVending/VendingTutorialText");
+        gameOver.vendingTutorial = new[] { Path(gameOver.transform, "StepVending") };
         gameOver.buttons = new[] { "ButtonPlay", "MainMenuButton", "ButtonVending", "ButtonSpinNow" }.Select(b => Node(gameOver.transform, b)).ToArray();
 
         UIMainMenu mainMenu = ui.UIMainMenu.GetComponent<UIMainMenu>();
@@ -270,9 +277,11 @@ public static class Scene
 
         UICharacter character = ui.UICharacter.GetComponent<UICharacter>();
         character.UISetName = Dialog(Node(character.transform, "UISetName"));
+        character.priceText = (TextMeshProUGUI)Make(Node(character.transform, "buyButton").transform, "priceText", typeof(TextMeshProUGUI));
 
         UITrick trick = ui.UITrick.GetComponent<UITrick>();
         trick.activateTrickToggle = Path(trick.transform, "BgImage/ButtonToggleHolder/ActivateTrickToggle").AddComponent<UIToggle>();
+        trick.toggleButton = Path(trick.transform, "BgImage/ButtonToggleHolder");
         trick.trickOffsets = new float[data.tricks.Count];
 
         UIMap map = ui.UIMap.GetComponent<UIMap>();
@@ -310,6 +319,8 @@ public static class Scene
 
         UIDebug debug = ui.UIDebug.GetComponent<UIDebug>();
         debug.pages = new[] { Node(debug.transform, "Page1"), Node(debug.transform, "Page2") };
+
+        ui.UIPinata.GetComponent<UIPinata>().infoText = Path(ui.UIPinata.transform, "BgImage/Image/InfoText").GetComponent<TextMeshProUGUI>();
 
         // The training banner's text is inside the banner, so it shows with it.
         ui.trainingNotificationText = Text(Path(ui.UITrainingNotification.transform, "notification/InfoText")).GetComponent<TextMeshProUGUI>();

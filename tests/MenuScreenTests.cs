@@ -14,7 +14,7 @@ public class MenuScreenTests
     const string Deck = "press UIDeck/Deck/Button";
 
     /// <summary>Drags a carousel one finger-stroke from x0 to x1 at height y, stopping before lifting (no fling).</summary>
-    static void Swipe(TestGame game, int x0, int x1, int y)
+    internal static void Swipe(TestGame game, int x0, int x1, int y)
     {
         game.Do($"touch down {x0} {y}");
         game.Do($"touch move {x1} {y}");

@@ -30,7 +30,7 @@ public class RunTests
     const float TooFar = 1f;
 
     /// <summary>A player who has done the tutorial presses Play and taps to drop in.</summary>
-    static TestGame StartRun()
+    internal static TestGame StartRun()
     {
         var game = new TestGame();
         game.Gs.tutorialComplete = true;

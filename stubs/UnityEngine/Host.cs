@@ -34,8 +34,7 @@ namespace UnityEngine
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
 
-            foreach (var b in Live<MonoBehaviour>())
-                if (!b.started && b.live) { b.started = true; b.SendMessage("Start"); }
+            RunStarts();
             foreach (var b in Live<MonoBehaviour>())
                 if (b.started && b.live) b.SendMessage("Update");
             CheckTriggers();
@@ -103,10 +102,11 @@ namespace UnityEngine
             Input.mouseUp = true;
         }
 
-        /// <summary>A tap on a UI object: its EventTrigger PointerDown entries, PointerUp entries, then Button.onClick. Inactive objects get nothing.</summary>
+        /// <summary>A tap on a UI object: pending Starts run first (as before a frame's input), then its EventTrigger PointerDown entries, PointerUp entries, then Button.onClick. Inactive objects get nothing.</summary>
         public static void Click(GameObject button)
         {
             if (!button.activeInHierarchy) { Debug.Log("Click ignored: '" + button.name + "' is inactive"); return; }
+            RunStarts();
             var data = new PointerEventData();
             var trigger = button.GetComponent<EventTrigger>();
             foreach (var type in new[] { EventTriggerType.PointerDown, EventTriggerType.PointerUp })
@@ -115,6 +115,13 @@ namespace UnityEngine
                         if (entry.eventID == type) entry.callback?.Invoke(data);
             var b = button.GetComponent<Button>();
             if (b != null && b.enabled) b.onClick.Invoke();
+        }
+
+        /// <summary>Sends Start to the live behaviours that have not had it yet.</summary>
+        static void RunStarts()
+        {
+            foreach (var b in Live<MonoBehaviour>())
+                if (!b.started && b.live) { b.started = true; b.SendMessage("Start"); }
         }
 
         /// <summary>Live behaviours of a type on active objects, in object creation order (a snapshot).</summary>

@@ -1,0 +1,74 @@
+using TMPro;
+using Xunit;
+
+/// <summary>
+/// The console scene as a player meets it: texts only where the screens show them, the sound pool
+/// ready for the first menu, a click on a dialog that has just appeared.
+/// </summary>
+public class ConsoleSceneTests
+{
+    [Fact]
+    public void TrickBannerTextsHideWithItAndPickupsTextCountsTheCoins()
+    {
+        using var game = RunTests.StartRun();
+        game.Do("wait 1");
+        game.Do("touch down");
+        Assert.Contains("外跳转 | 100", game.Do("wait 0.8"));
+        Assert.Equal("1", game.Screen("UIGame").transform.Find("PickupsText").GetComponent<TextMeshProUGUI>().text);
+        game.Do("touch up");
+        Assert.DoesNotContain("外跳转", game.Do("wait 1.5"));
+    }
+
+    [Fact]
+    public void PinataAndTheGameOverAfterItShowOnlyTheirOwnTexts()
+    {
+        using var game = RunTests.StartRun();
+        game.Gs.pickedUpPinata = game.Gs.vendingTutorialComplete = true;
+        int value = game.Gs.currentAdValue;
+        game.Do("wait 1");
+        game.Do("touch down");
+        game.Do("wait 2");
+        game.Do("touch up");
+        string pinata = game.Do("wait 8");
+        Assert.Equal(gameState.Pinata, GameState.currentGameState);
+        Assert.Contains("你已经获取了" + value + " 个金币!", pinata);
+        Assert.DoesNotContain("24个金币", pinata);
+        string gameOver = game.Do("back");
+        Assert.Equal(gameState.GameOver, GameState.currentGameState);
+        Assert.DoesNotContain("免费奖品!", gameOver);
+    }
+
+    [Fact]
+    public void LockedItemTextsHideWithTheirButtons()
+    {
+        using var game = new TestGame();
+        game.Do("press UIDeck/Deck/ButtonCharacter");
+        MenuScreenTests.Swipe(game, 540, 240, 1400);
+        Assert.Contains("¥6.00", game.Do("show"));
+        MenuScreenTests.Swipe(game, 240, 540, 1400);
+        Assert.DoesNotContain("¥6.00", game.Do("show"));
+        game.Do("press UIDeck/Deck/ButtonTricks");
+        MenuScreenTests.Swipe(game, 540, 240, 1000);
+        Assert.DoesNotMatch("[开关]", game.Do("show"));
+    }
+
+    [Fact]
+    public void StartWithRateConditionsMetShowsTheRateDialog()
+    {
+        using var game = new TestGame();
+        game.Gs.gamesPlayed = 10;
+        game.Gs.prizesWonCount = 1;
+        game.Gs.SaveBase();
+        game.Restart();
+        Assert.True(game.Shown("UIRateUs"));
+    }
+
+    [Fact]
+    public void ExitRightAfterPauseGoesToTheMainMenu()
+    {
+        using var game = RunTests.StartRun();
+        game.Do("back");
+        game.Do("press UIGame/UIPause/BgImage/ButtonExit");
+        Assert.Equal(gameState.MainMenu, GameState.currentGameState);
+    }
+}

@@ -104,6 +104,15 @@ public static class Scene
     };
 
     /// <summary>
+    /// The messages the newsfeed server serves.
+    /// </summary>
+    static readonly (string id, string text, bool urgent)[] newsMessages =
+    {
+        ("news01", "新地点: 贝加尔湖结冰了,快来滑冰!", false), ("news02", "新滑板已经放进自动售货机!", false),
+        ("urgent01", "服务器将于今晚维护一小时", true),
+    };
+
+    /// <summary>
     /// Builds the scene and wakes it; the game starts on the first Host.Step. Saved progress is
     /// read from and written to savePath (null: kept in memory only).
     /// </summary>
@@ -114,6 +123,10 @@ public static class Scene
         foreach (var product in storeProducts)
         {
             AN_Billing.products.Add(new AN_Product(product.id, product.price));
+        }
+        foreach (var message in newsMessages)
+        {
+            ElmeMex.Newsfeed.NewsfeedServer.Post(message.id, message.text, message.urgent);
         }
         RegisterPrefabs();
 

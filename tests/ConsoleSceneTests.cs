@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The console scene as a player meets it: texts only where the screens show them, the sound pool
-/// ready for the first menu, a click on a dialog that has just appeared.
+/// ready for the first menu, a click on a dialog that has just appeared, the newsfeed's messages.
 /// </summary>
 public class ConsoleSceneTests
 {
@@ -70,5 +70,17 @@ public class ConsoleSceneTests
         game.Do("back");
         game.Do("press UIGame/UIPause/BgImage/ButtonExit");
         Assert.Equal(gameState.MainMenu, GameState.currentGameState);
+    }
+
+    [Fact]
+    public void StartShowsTheUrgentNewsAndTheUnreadCount()
+    {
+        TestGame game = null;
+        string log = MenuScreenTests.Logged(null, _ => (game = new TestGame()).Do("show"));
+        using (game)
+        {
+            Assert.Contains("Newsfeed: 服务器将于今晚维护一小时", log);
+            Assert.Contains("[UIMainMenu] 自动售货机 | 获得奖品 | 2", game.Do("show"));
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using ElmeMex.Newsfeed;
 using UnityEngine;
 using Xunit;
 
@@ -53,7 +52,7 @@ public class MenuScreenTests
     }
 
     /// <summary>Runs a command and returns what the game logged meanwhile (the newsfeed board prints its messages).</summary>
-    static string Logged(TestGame game, Func<TestGame, string> command)
+    internal static string Logged(TestGame game, Func<TestGame, string> command)
     {
         TextWriter console = Console.Out;
         var log = new StringWriter();
@@ -62,27 +61,12 @@ public class MenuScreenTests
         return log.ToString();
     }
 
-    static void PostNews()
-    {
-        NewsfeedServer.Post("n1", "新赛季", false);
-        NewsfeedServer.Post("n2", "新滑板", false);
-        NewsfeedServer.Post("u1", "维护通知", true);
-    }
-
     [Fact]
     public void NewsfeedBadgeCountsUnreadAndUrgentIsShownOnceAtMenuOpen()
     {
         using var game = new TestGame();
-        Assert.False(game.Ui<UIMainMenu>("UIMainMenu").newsCountHolder.activeSelf);
-        PostNews();
-        Assert.Contains("Newsfeed: 维护通知", Logged(game, ReopenMenu));
-        UIMainMenu menu = game.Ui<UIMainMenu>("UIMainMenu");
-        Assert.True(menu.newsCountHolder.activeSelf);
-        Assert.Equal("2", menu.newsCountText.text);
-
-        game.Restart();
-        PostNews();
         Assert.DoesNotContain("Newsfeed:", Logged(game, ReopenMenu));
+        Assert.DoesNotContain("Newsfeed:", Logged(game, g => { g.Restart(); return ""; }));
         Assert.Equal("2", game.Ui<UIMainMenu>("UIMainMenu").newsCountText.text);
     }
 

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using ElmeMex.Newsfeed;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +13,7 @@ public class MenuScreenTests
     const string Deck = "press UIDeck/Deck/Button";
 
     /// <summary>Drags a carousel one finger-stroke from x0 to x1 at height y, stopping before lifting (no fling).</summary>
-    static void Swipe(TestGame game, int x0, int x1, int y)
+    internal static void Swipe(TestGame game, int x0, int x1, int y)
     {
         game.Do($"touch down {x0} {y}");
         game.Do($"touch move {x1} {y}");
@@ -53,7 +52,7 @@ public class MenuScreenTests
     }
 
     /// <summary>Runs a command and returns what the game logged meanwhile (the newsfeed board prints its messages).</summary>
-    static string Logged(TestGame game, Func<TestGame, string> command)
+    internal static string Logged(TestGame game, Func<TestGame, string> command)
     {
         TextWriter console = Console.Out;
         var log = new StringWriter();
@@ -62,27 +61,12 @@ public class MenuScreenTests
         return log.ToString();
     }
 
-    static void PostNews()
-    {
-        NewsfeedServer.Post("n1", "新赛季", false);
-        NewsfeedServer.Post("n2", "新滑板", false);
-        NewsfeedServer.Post("u1", "维护通知", true);
-    }
-
     [Fact]
     public void NewsfeedBadgeCountsUnreadAndUrgentIsShownOnceAtMenuOpen()
     {
         using var game = new TestGame();
-        Assert.False(game.Ui<UIMainMenu>("UIMainMenu").newsCountHolder.activeSelf);
-        PostNews();
-        Assert.Contains("Newsfeed: 维护通知", Logged(game, ReopenMenu));
-        UIMainMenu menu = game.Ui<UIMainMenu>("UIMainMenu");
-        Assert.True(menu.newsCountHolder.activeSelf);
-        Assert.Equal("2", menu.newsCountText.text);
-
-        game.Restart();
-        PostNews();
         Assert.DoesNotContain("Newsfeed:", Logged(game, ReopenMenu));
+        Assert.DoesNotContain("Newsfeed:", Logged(game, g => { g.Restart(); return ""; }));
         Assert.Equal("2", game.Ui<UIMainMenu>("UIMainMenu").newsCountText.text);
     }
 

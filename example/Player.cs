@@ -14,7 +14,7 @@ using UnityEngine.UI;
 public class Player
 {
     public const float Frame = 1f / 30f;
-    public const string Help = "commands: press <Component>.<Method> [args] | press <path/to/button> | touch down|up|move [x y] | key escape | back | wait <seconds> | show | quit";
+    public const string Help = "commands: press <Component>.<Method> [args] | press <path/to/button> | type <path/to/field> <text> | touch down|up|move [x y] | key escape | back | wait <seconds> | show | quit";
 
     public readonly GameState gs;
     public bool quit;
@@ -54,8 +54,12 @@ public class Player
         {
             return Show();
         }
-        float x = words.Length > 3 ? float.Parse(words[2], CultureInfo.InvariantCulture) : Screen.width / 2f;
-        float y = words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : Screen.height / 2f;
+        float x = Screen.width / 2f, y = Screen.height / 2f;
+        if (words[0] == "touch" && words.Length > 3 && !(float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+            && float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y)))
+        {
+            return "touch takes x and y as numbers";
+        }
         switch (words[0] + (words.Length > 1 && words[0] == "touch" ? " " + words[1] : string.Empty))
         {
             case "press":
@@ -65,6 +69,15 @@ public class Player
                     return error;
                 }
                 Step(1);
+                break;
+            case "type":
+                Transform field = words.Length > 1 ? Find(words[1]) : null;
+                TMP_InputField input = field == null ? null : field.GetComponent<TMP_InputField>();
+                if (input == null || !input.gameObject.activeInHierarchy)
+                {
+                    return "No input field shown at " + (words.Length > 1 ? words[1] : "?");
+                }
+                input.text = string.Join(" ", words.Skip(2));
                 break;
             case "touch down":
                 Host.MouseDown(new Vector3(x, y));
@@ -105,8 +118,9 @@ public class Player
     }
 
     /// <summary>
-    /// Presses a button: by the handler its onClick calls (Component.Method and its arguments; a
-    /// Slider or Toggle argument is named field=value), or by the button object's path.
+    /// Presses a shown button: by its object's path, or by a call its scene listener makes
+    /// (Component.Method and its arguments, see Scene.Listeners); a slider or toggle is moved by
+    /// its argument field=value.
     /// </summary>
     string Press(string[] words)
     {
@@ -114,11 +128,9 @@ public class Player
         {
             return "press what? " + Help;
         }
-        GameObject root = gs.transform.parent.gameObject;
-        string[] target = words[0].Split('.');
-        if (target.Length != 2)
+        if (words[0].Split('.').Length != 2)
         {
-            Transform button = root.transform.Find(words[0]) ?? gs.gameUI.transform.Find(words[0]);
+            Transform button = Find(words[0]);
             if (button == null || !button.gameObject.activeInHierarchy)
             {
                 return "No button shown at " + words[0];
@@ -126,71 +138,38 @@ public class Player
             Host.Click(button.gameObject);
             return null;
         }
-        Type type = typeof(GameState).Assembly.GetType(target[0]);
-        if (type == null || !typeof(Component).IsAssignableFrom(type))
+        string call = string.Join(" ", words.Select(w => w.Split('=')[0]));
+        string value = words[words.Length - 1].Split('=').Skip(1).FirstOrDefault();
+        var listener = Scene.Listeners(gs).FirstOrDefault(l => l.call == call && l.widget.activeInHierarchy);
+        if (listener.widget == null)
         {
-            return "No screen or component named " + target[0];
+            return "No button shown for " + call;
         }
-        Component component = Find(root, type);
-        MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == target[1] && m.GetParameters().Length == words.Length - 1);
-        if (component == null || method == null)
+        Slider slider = listener.widget.GetComponent<Slider>();
+        Toggle toggle = listener.widget.GetComponent<Toggle>();
+        if (slider == null && toggle == null)
         {
-            return "No " + words[0] + " taking " + (words.Length - 1) + " argument(s)";
+            Host.Click(listener.widget);
+            return null;
         }
-        if (!component.gameObject.activeInHierarchy && !(component is GameState))
-        {
-            return target[0] + " is not shown";
-        }
-        ParameterInfo[] parameters = method.GetParameters();
-        object[] args = new object[parameters.Length];
-        for (int i = 0; i < args.Length; i++)
-        {
-            args[i] = Argument(component, parameters[i].ParameterType, words[i + 1]);
-            if (args[i] == null)
-            {
-                return "Cannot read " + words[i + 1] + " as " + parameters[i].ParameterType.Name;
-            }
-        }
-        object result = method.Invoke(component, args);
-        if (result is System.Collections.IEnumerator routine)
-        {
-            ((MonoBehaviour)component).StartCoroutine(routine);
-        }
+        float number;
+        bool on;
+        if (slider != null && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            slider.value = number;
+        else if (toggle != null && bool.TryParse(value, out on))
+            toggle.isOn = on;
+        else
+            return "Cannot read " + value + (slider != null ? " as a number" : " as true or false");
+        listener.run();
         return null;
     }
 
-    static object Argument(Component component, Type type, string word)
+    /// <summary>
+    /// The object at the path, under the scene's root or the canvas.
+    /// </summary>
+    Transform Find(string path)
     {
-        if (type == typeof(Slider) || type == typeof(Toggle))
-        {
-            string[] assignment = word.Split('=');
-            FieldInfo field = component.GetType().GetField(assignment[0]);
-            if (assignment.Length != 2 || field == null || field.FieldType != type)
-            {
-                return null;
-            }
-            object widget = field.GetValue(component);
-            if (widget is Slider slider)
-                slider.value = float.Parse(assignment[1], CultureInfo.InvariantCulture);
-            else
-                ((Toggle)widget).isOn = bool.Parse(assignment[1]);
-            return widget;
-        }
-        try
-        {
-            return type.IsEnum ? Enum.Parse(type, word) : Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
-        }
-        catch (Exception)
-        {
-            return null;
-        }
-    }
-
-    static Component Find(GameObject root, Type type)
-    {
-        Component[] all = ((Array)typeof(GameObject).GetMethods().First(m => m.Name == "GetComponentsInChildren" && m.GetParameters().Length == 1)
-            .MakeGenericMethod(type).Invoke(root, new object[] { true })).Cast<Component>().ToArray();
-        return all.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? all.FirstOrDefault();
+        return gs.transform.parent.Find(path) ?? gs.gameUI.transform.Find(path);
     }
 
     /// <summary>

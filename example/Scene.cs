@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using SA.Android.Vending.Billing;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -89,7 +91,109 @@ public static class Scene
         ("UIGameOver", "ButtonVending", gameState.Vending, "ButtonVending"),
         ("UIGameOver", "ButtonSpinNow", gameState.Vending, null),
         ("UISettings", "ButtonStore", gameState.Store, null),
+        ("UICharacter", "vendingButton", gameState.Vending, null),
+        ("UITrick", "vendingButton", gameState.Vending, null),
+        ("UIHelpPoints", "BgImage/ButtonVending", gameState.Vending, null),
     };
+
+    /// <summary>
+    /// The other listeners of the buttons a player sees (a slider's or toggle's when it is moved): screen,
+    /// the widget's path under it (its first name may be a field of the screen's script), and the calls,
+    /// "Component.Method args" split by ';' (the component nearest above the widget, or GameState; a
+    /// slider or toggle argument is the widget itself). Buttons the game hides by scale 0 have none.
+    /// </summary>
+    static readonly (string screen, string path, string calls)[] listeners =
+    {
+        ("UIGame", "ButtonPause", "UIGame.PauseButon"), ("UIGame", "UITutorial", "UIGame.TutorialButtonPressed"),
+        ("UIGame", "stepCombineTricksPanel", "UIGame.StepCombineTricksComplete"),
+        ("UIGame", "UIPause/BgImage/ButtonContinue", "UIDialogue.Close;UIGame.UnpauseButon"),
+        ("UIGameOver", "ButtonHelpPoints", "UIGameOver.ButtonHelpPoints"),
+        ("UISaveMe", "saveMeVideo", "GameState.ShowAd 2"), ("UISaveMe", "saveMeGems", "UISaveMe.SaveMeGems"), ("UISaveMe", "ButtonClose", "UISaveMe.ButtonClose"),
+        ("UIPinata", "BgImage/ButtonClose", "UIPinata.ButtonClose"),
+        ("UIVideoAd", "UIPostAd/ButtonWatchAnother", "UIVideoAd.WatchAnother"), ("UIVideoAd", "UIPostAd/ButtonClose", "UIVideoAd.Close"),
+        ("UIVideoAd", "UIDoubleUpPostAd/ButtonClose", "UIVideoAd.DoubleUpClose"), ("UIVideoAd", "UINoAd/ButtonOk", "UIVideoAd.ButtonNoAdsOk"),
+        ("UIVending", "buttonSpin", "UIVending.ButtonSpin false"), ("UIVending", "buttonFreeSpin", "UIVending.ButtonSpin true"),
+        ("UIVending", "buttonBack", "UIVending.ButtonBack"), ("UIVending", "buttonDebug", "UIVending.DebugButton"),
+        ("UIVending", "UISpinWithCash/BgImage/ButtonYes", "UIDialogue.Close;UIVending.SpinGold"), ("UIVending", "UISpinWithCash/BgImage/ButtonLater", "UIDialogue.Close"),
+        ("UIVending", "UIPrize/BgImage/ButtonManage", "UIPrizeDialogue.ButtonManage;UIPrizeDialogue.Close"),
+        ("UIVending", "UIPrize/BgImage/ButtonAgain", "UIPrizeDialogue.ButtonSpinAgain;UIPrizeDialogue.Close;UIVending.ButtonSpin false"),
+        ("UIVending", "UIPrize/BgImage/ButtonUpgradeNow", "UIPrizeDialogue.ButtonUpgradeNow;UIPrizeDialogue.Close"),
+        ("UIStore", "ButtonBack", "UIStore.ButtonBack"),
+        ("UISettings", "soundToggle", "UISettings.ButtonSound"), ("UISettings", "musicToggle", "UISettings.ButtonMusic"),
+        ("UISettings", "leftHandedToggle", "UISettings.ButtonLeftHanded"), ("UISettings", "ButtonGDPR", "UISettings.ButtonGDPR"),
+        ("UISettings", "ButtonOther", "UISettings.ButtonOther"), ("UISettings", "ButtonBack", "UISettings.ButtonBack"),
+        ("UIOther", "UIMain/ButtonSupport", "UIOther.ButtonSupport"), ("UIOther", "UIMain/ButtonPolicy", "UIOther.ButtonPolicy"),
+        ("UIOther", "UIMain/ButtonTerms", "UIOther.ButtonTerms"), ("UIOther", "UIMain/ButtonBug", "UIOther.ButtonBug"),
+        ("UIOther", "UIMain/ButtonFeedback", "UIOther.ButtonFeedback"), ("UIOther", "UIMain/ButtonTeam", "UIOther.ButtonTeam"),
+        ("UIOther", "ButtonBack", "UIOther.ButtonBack"),
+        ("UIGDPR", "BgImage/ButtonAgree", "UIGDPR.ButtonGDPRAgree;UIDialogue.Close"), ("UIGDPR", "BgImage/ButtonDecline", "UIGDPR.ButtonGDPRDecline;UIDialogue.Close"),
+        ("UIGDPR", "BgImage/ButtonPrivacyPolicy", "UIGDPR.PrivacyPolicy"),
+        ("UIPurchase", "okButton", "GameUI.HidePurchaseDialogue"),
+        ("UIRateUs", "mainScreen/ButtonYes", "UIRateUs.ButtonYes"), ("UIRateUs", "mainScreen/ButtonNotReally", "UIRateUs.ButtonNotReally"),
+        ("UIRateUs", "mainScreen/ButtonClose", "UIRateUs.ButtonClose"), ("UIRateUs", "rateNowScreen/ButtonRateNow", "UIRateUs.ButtonRateNow"),
+        ("UIRateUs", "rateNowScreen/ButtonClose", "UIRateUs.ButtonClose"),
+        ("UINotEnoughGems", "BgImage/ButtonBack", "UIDialogue.Close"),
+        ("UIHelpPoints", "BgImage/ButtonBack", "UIDialogue.Close"), ("UIHelpPoints", "BgImage/ButtonVending", "UIDialogue.Close"),
+        ("UICharacter", "selectButton", "UICharacter.ButtonSelect true"), ("UICharacter", "buyButton", "UICharacter.ButtonBuy"),
+        ("UICharacter", "buttonStartTechnique", "UICharacter.StartTraining 0"), ("UICharacter", "buttonStartCoincentration", "UICharacter.StartTraining 1"),
+        ("UICharacter", "buttonFinishTechniqueAd", "UICharacter.FinishTraining"), ("UICharacter", "buttonFinishTechniqueGems", "UICharacter.FinishTraining"),
+        ("UICharacter", "buttonFinishCoincentrationAd", "UICharacter.FinishTraining"), ("UICharacter", "buttonFinishCoincentrationGems", "UICharacter.FinishTraining"),
+        ("UICharacter", "ButtonSetName", "UICharacter.ButtonSetName"), ("UICharacter", "UISetName/BgImage/ButtonSave", "UICharacter.ButtonSaveName;UIDialogue.Close"),
+        ("UICharacter", "UISetName/BgImage/ButtonCancel", "UIDialogue.Close"),
+        ("UITrick", "activateTrickToggle", "UITrick.ActivateTrickToggle"), ("UITrick", "ButtonHelpPoints", "UITrick.ButtonHelpPoints"),
+        ("UIBoard", "selectButton", "UIBoard.ButtonSelect"), ("UIBoard", "buyButton", "UIBoard.ButtonBuy"), ("UIBoard", "vendingButton", "UIBoard.ButtonVending"),
+        ("UIBoard", "ButtonNext", "UIBoard.ButtonNext"), ("UIBoard", "ButtonPrevious", "UIBoard.ButtonPrevious"), ("UIBoard", "ButtonBack", "UIBoard.ButtonBack"),
+        ("UIBoard", "upgradeButtons/ButtonHeight", "UIBoard.ButtonUpgrade 0"), ("UIBoard", "upgradeButtons/ButtonAcceleration", "UIBoard.ButtonUpgrade 1"),
+        ("UIDebug", "ButtonClose", "UIDebug.Close"), ("UIDebug", "ButtonPage", "UIDebug.ButtonPage"),
+        ("UIDebug", "ButtonReset", "UIDebug.ButtonReset"), ("UIDebug", "ButtonPreset1", "UIDebug.ButtonPreset1"),
+        ("UIDebug", "trickButtonPos0", "UIDebug.TrickButtonPos 0"), ("UIDebug", "trickButtonPos1", "UIDebug.TrickButtonPos 1"), ("UIDebug", "trickButtonPos2", "UIDebug.TrickButtonPos 2"),
+        ("UIDebug", "ragdollButtons0", "UIDebug.RagdollButton true"), ("UIDebug", "ragdollButtons1", "UIDebug.RagdollButton false"),
+        ("UIDebug", "landingButtons0", "UIDebug.LandingButton true"), ("UIDebug", "landingButtons1", "UIDebug.LandingButton false"),
+        ("UIDebug", "zModeButtons0", "UIDebug.ZModeMechanics 0"), ("UIDebug", "zModeButtons1", "UIDebug.ZModeMechanics 1"),
+        ("UIDebug", "cameraButtons0", "UIDebug.CameraMode 0"), ("UIDebug", "cameraButtons1", "UIDebug.CameraMode 1"), ("UIDebug", "cameraButtons2", "UIDebug.CameraMode 2"),
+        ("UIDebug", "cameraButtons3", "UIDebug.CameraMode 3"), ("UIDebug", "cameraButtons4", "UIDebug.CameraMode 4"), ("UIDebug", "cameraButtons5", "UIDebug.CameraMode 5"),
+        ("UIDebug", "cameraButtons6", "UIDebug.CameraMode 6"), ("UIDebug", "cameraButtons7", "UIDebug.CameraMode 7"),
+        ("UIDebug", "boardRotationSpeedSlider", "UIDebug.OnBoardRotationValueChange boardRotationSpeedSlider"),
+        ("UIDebug", "maxBoardRotationSpeedSlider", "UIDebug.OnMaxBoardRotationValueChange maxBoardRotationSpeedSlider"),
+        ("UIDebug", "boardRotationGrowthSlider", "UIDebug.OnBoardRotationGrowthValueChange boardRotationGrowthSlider"),
+        ("UIDebug", "highLandingAngleThresholdSlider", "UIDebug.OnHighLandingAngleValueChange highLandingAngleThresholdSlider"),
+        ("UIDebug", "lowLandingAngleThresholdSlider", "UIDebug.OnLowLandingAngleValueChange lowLandingAngleThresholdSlider"),
+        ("UIDebug", "gameSpeedSlider", "UIDebug.OnGameSpeedValueChange gameSpeedSlider"),
+        ("UIDebug", "lowInertiaHeightSlider", "UIDebug.OnLowInertiaHeightValueChange lowInertiaHeightSlider"),
+        ("UIDebug", "lowInertiaSpeedSlider", "UIDebug.OnLowInertiaValueChange lowInertiaSpeedSlider"),
+        ("UIDebug", "highInertiaSpeedSlider", "UIDebug.OnHighInertiaValueChange highInertiaSpeedSlider"),
+        ("UIDebug", "inertiaSpeedPercentageSlider", "UIDebug.OnInertiaSpeedPercentageValueChange inertiaSpeedPercentageSlider"),
+        ("UIDebug", "inertiaDurationSlider", "UIDebug.OnInertiaDurationValueChange inertiaDurationSlider"),
+        ("UIDebug", "maxInertiaDurationSlider", "UIDebug.OnMaxInertiaDurationValueChange maxInertiaDurationSlider"),
+        ("UIDebug", "initialInertiaSpeedSlider", "UIDebug.OnInitialInertiaValueChange initialInertiaSpeedSlider"),
+        ("UIDebug", "initialInertiaDurationSlider", "UIDebug.OnInitialInertiaDurationValueChange initialInertiaDurationSlider"),
+        ("UIDebug", "cameraOffsetSlider", "UIDebug.OnCameraOffsetValueChange cameraOffsetSlider"),
+        ("UIDebug", "cameraZoomSlider", "UIDebug.OnCameraZoomValueChange cameraZoomSlider"),
+        ("UIDebug", "speedUpSlider", "UIDebug.OnSpeedUpValueChange speedUpSlider"),
+        ("UIDebug", "speedDownSlider", "UIDebug.OnSpeedDownValueChange speedDownSlider"),
+        ("UIDebug", "speedUpValueSlider", "UIDebug.OnSpeedUpValueValueChange speedUpValueSlider"),
+        ("UIDebug", "speedDownValueSlider", "UIDebug.OnSpeedDownValueValueChange speedDownValueSlider"),
+        ("UIDebug", "cameraFovValueSlider", "UIDebug.OnCameraFovValueChange cameraFovValueSlider"),
+        ("UIDebug", "trickSpeedChangeSlider", "UIDebug.OnTrickSpeedChangeChange trickSpeedChangeSlider"),
+        ("UIDebug", "inertiaSpeedChangeSlider", "UIDebug.OnInertiaSpeedChangeChange inertiaSpeedChangeSlider"),
+        ("UIDebug", "maxEdgeTrickDistanceSlider", "UIDebug.OnMaxEdgeTrickDistanceChange maxEdgeTrickDistanceSlider"),
+        ("UIDebug", "speedTrickMultiplierSlider", "UIDebug.OnSpeedTrickMultiplierChange speedTrickMultiplierSlider"),
+        ("UIDebug", "boardSpeedMinSlider", "UIDebug.OnBoardSpeedMinValueChange boardSpeedMinSlider"),
+        ("UIDebug", "boardSpeedMaxSlider", "UIDebug.OnBoardSpeedMaxValueChange boardSpeedMaxSlider"),
+        ("UIDebug", "boardSpeedInitialSlider", "UIDebug.OnBoardSpeedInitialValueChange boardSpeedInitialSlider"),
+        ("UIDebug", "keepSpeedToggle", "UIDebug.OnKeepSpeedToggleChanged keepSpeedToggle"),
+        ("UIDebug", "wobbleToggle", "UIDebug.OnWobbleToggleChanged wobbleToggle"),
+        ("UIDebug", "slowmotionToggle", "UIDebug.OnSlowmotionToggleChanged slowmotionToggle"),
+        ("UIDebug", "landingAnimToggle", "UIDebug.OnLandingAnimationToggleChanged landingAnimToggle"),
+        ("UIDebug", "tricksOnToggle", "UIDebug.OnTricksToggleChanged tricksOnToggle"),
+        ("UIDebug", "environmentOnToggle", "UIDebug.OnEnvironmentToggleChanged environmentOnToggle"),
+        ("UIDebug", "cloudsOnToggle", "UIDebug.OnCloudsToggleChanged cloudsOnToggle"),
+    };
+
+    /// <summary>
+    /// The listeners added by the scene, as press finds them: the widget, its call as typed, and what it runs.
+    /// </summary>
+    static readonly List<(GameObject widget, string call, UnityAction run)> wired = new List<(GameObject, string, UnityAction)>();
 
     static readonly string[] locationModels = { "LosAngelesHolder", "RioDeJaneiroHolder", "LisbonHolder", "LakeBaikalHolder", "GCanyonHolder" };
 
@@ -110,6 +214,7 @@ public static class Scene
     public static GameState Build(string savePath)
     {
         Host.Reset();
+        wired.Clear();
         PlayerPrefs.path = savePath;
         foreach (var product in storeProducts)
         {
@@ -155,12 +260,17 @@ public static class Scene
             Make(button.transform.parent, button.name, typeof(Button));
             if (transition.handler != null)
             {
-                Component screen = Components(Screen(gs, transition.screen))[0];
-                MethodInfo handler = screen.GetType().GetMethod(transition.handler);
-                button.GetComponent<Button>().onClick.AddListener(() => handler.Invoke(screen, null));
+                Listen(gs, button, transition.screen + "." + transition.handler);
             }
             button.AddComponent<StateTransition>().selection = transition.state;
             button.AddComponent<ButtonSquash>();
+        }
+        foreach (var listener in listeners)
+        {
+            foreach (string call in listener.calls.Split(';'))
+            {
+                Listen(gs, Widget(gs, listener.screen, listener.path), call);
+            }
         }
         gs.uiGame = gs.gameUI.UIGame.GetComponent<UIGame>();
 
@@ -239,7 +349,6 @@ public static class Scene
 
         UIGame game = ui.UIGame.GetComponent<UIGame>();
         game.UIPause = Dialog(Path(game.transform, "UIPause"));
-        Path(game.transform, "UIPause/BgImage/ButtonContinue").AddComponent<Button>().onClick.AddListener(() => { game.UIPause.GetComponent<UIDialogue>().Close(); game.UnpauseButon(); });
         game.UITutorial = Path(game.transform, "UITutorial");
         game.tutorialSteps = Enumerable.Range(1, 5).Select(i => Path(game.transform, "UITutorial/Step0" + i)).ToArray();
         game.continueText = Path(game.transform, "UITutorial/Step04/ContinueText");
@@ -270,6 +379,7 @@ public static class Scene
 
         UICharacter character = ui.UICharacter.GetComponent<UICharacter>();
         character.UISetName = Dialog(Node(character.transform, "UISetName"));
+        character.nameInputField = Path(character.UISetName.transform, "BgImage/NameInputField").AddComponent<TMP_InputField>();
 
         UITrick trick = ui.UITrick.GetComponent<UITrick>();
         trick.activateTrickToggle = Path(trick.transform, "BgImage/ButtonToggleHolder/ActivateTrickToggle").AddComponent<UIToggle>();
@@ -287,6 +397,8 @@ public static class Scene
         prize.prizeTypeText = Path(vending.UIPrize.transform, "BgImage/InfoText").GetComponent<TextMeshProUGUI>();
         prize.exraInfoText = Path(vending.UIPrize.transform, "BgImage/ExtraInfoText").GetComponent<TextMeshProUGUI>();
         prize.syncInfoText = Path(vending.UIPrize.transform, "SyncInfoText").GetComponent<TextMeshProUGUI>();
+        prize.buttonManage = Path(vending.UIPrize.transform, "BgImage/ButtonManage");
+        prize.buttonUpgradeNow = Path(vending.UIPrize.transform, "BgImage/ButtonUpgradeNow");
         Wire(prize);
         vending.vendingMachine = Node(vending.transform, "VendingMachine");
         vending.vendingMachine.AddComponent<VendingMachine>();
@@ -322,7 +434,15 @@ public static class Scene
             GameObject item = new GameObject(button);
             item.SetActive(false);
             Wire(item.AddComponent<ShopButton>());
+            Add(item.GetComponent<ShopButton>().buyButton, typeof(Button));
             Resources.Register(GameState.prefabsPath + button, item);
+        }
+        // A map item's buttons pass its id to UIMap: their listeners are bound to the item, so each copy calls with its own.
+        ShopButton mapItem = ((GameObject)Resources.Load(GameState.prefabsPath + "MapButton")).GetComponent<ShopButton>();
+        foreach (var (button, handler) in new[] { (mapItem.selectButton.gameObject, nameof(MapSelect)), (mapItem.buyButton, nameof(MapBuy)), (mapItem.vendingButton, nameof(MapVending)) })
+        {
+            MethodInfo method = typeof(Scene).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Static);
+            ((Button)Add(button, typeof(Button))).onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), mapItem, method));
         }
         GameObject navigation = new GameObject("MapNavigationImage");
         navigation.SetActive(false);
@@ -360,6 +480,60 @@ public static class Scene
             model.SetActive(false);
             Resources.Register(GameState.prefabsPath + prefab, model);
         }
+    }
+
+    /// <summary>
+    /// Adds to the widget a listener that makes the call ("Component.Method args": the component
+    /// nearest above the widget, or GameState), and records it. A button's listener goes on its
+    /// onClick; a slider's or toggle's runs when press moves it.
+    /// </summary>
+    static void Listen(GameState gs, GameObject widget, string call)
+    {
+        string[] words = call.Split(' ');
+        string[] target = words[0].Split('.');
+        Component component = null;
+        for (Transform t = widget.transform; t != null && component == null; t = t.parent)
+        {
+            component = Components(t.gameObject).FirstOrDefault(c => c.GetType().Name == target[0]);
+        }
+        component = component ?? gs;
+        MethodInfo method = component.GetType().GetMethod(target[1]);
+        object[] args = method.GetParameters().Select((p, i) => typeof(Component).IsAssignableFrom(p.ParameterType) ? Add(widget, p.ParameterType)
+            : Convert.ChangeType(words[i + 1], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        UnityAction run = () => method.Invoke(component, args);
+        if (widget.GetComponent<Slider>() == null && widget.GetComponent<Toggle>() == null)
+        {
+            ((Button)Add(widget, typeof(Button))).onClick.AddListener(run);
+        }
+        wired.Add((widget, call, run));
+    }
+
+    /// <summary>
+    /// The object at the path under the screen; a first name that is a field of the screen's script is that field's object.
+    /// </summary>
+    static GameObject Widget(GameState gs, string screen, string path)
+    {
+        string[] names = path.Split(new[] { '/' }, 2);
+        object field = Components(Screen(gs, screen)).Select(c => c.GetType().GetField(names[0])?.GetValue(c)).FirstOrDefault(v => v != null);
+        GameObject first = field as GameObject ?? (field as Component)?.gameObject;
+        return first == null ? Path(Screen(gs, screen).transform, path) : names.Length > 1 ? Path(first.transform, names[1]) : first;
+    }
+
+    static void MapSelect(ShopButton item) => GameState.Instance.gameUI.UIMap.GetComponent<UIMap>().ButtonSelect(item.iap_id);
+
+    static void MapBuy(ShopButton item) => GameState.Instance.gameUI.UIMap.GetComponent<UIMap>().ButtonBuy(item.iap_id);
+
+    static void MapVending(ShopButton item) => GameState.Instance.gameUI.UIMap.GetComponent<UIMap>().ButtonVending();
+
+    /// <summary>
+    /// The scene's listeners, with the map items' and the store items' (which UIStore.AddItem connects).
+    /// </summary>
+    public static IEnumerable<(GameObject widget, string call, UnityAction run)> Listeners(GameState gs)
+    {
+        ShopButton[] map = gs.gameUI.UIMap.GetComponentsInChildren<ShopButton>(true), store = gs.gameUI.UIStore.GetComponentsInChildren<ShopButton>(true);
+        return wired.Concat(map.SelectMany(item => new (GameObject, string, UnityAction)[] { (item.selectButton.gameObject, "UIMap.ButtonSelect " + item.iap_id, null),
+                (item.buyButton, "UIMap.ButtonBuy " + item.iap_id, null), (item.vendingButton, "UIMap.ButtonVending", null) }))
+            .Concat(store.Select(item => (item.buyButton, "UIStore.ButtonBuy " + item.iap_id, (UnityAction)null)));
     }
 
     /// <summary>

@@ -198,10 +198,11 @@ public class MenuScreenTests
         game.Do("press UICharacter.ButtonSetName");
         Assert.True(screen.UISetName.activeSelf);
         Assert.Equal(string.Empty, screen.nameInputField.text);
-        screen.nameInputField.text = "托尼";
+        game.Do("type UICharacter/UISetName/BgImage/NameInputField 托尼");
         string shown = game.Do("press UICharacter.ButtonSaveName");
         Assert.Equal("托尼", game.Gs.data.characters[0].name);
         Assert.Contains("| 托尼 |", shown);
+        Assert.False(screen.UISetName.activeSelf);
     }
 
     // ---- Tricks ----
@@ -225,7 +226,7 @@ public class MenuScreenTests
         Assert.True(Item(screen.itemsSlotsHolder, 1).checkDisabledImage.enabled);
 
         game.Do("press UITrick.ActivateTrickToggle");
-        game.Do("press GameState.SaveBase");
+        game.Gs.SaveBase();
         game.Restart();
         Assert.True(game.Gs.data.tricks[1].activated);
         Assert.True(game.Gs.data.tricks[1].unlocked);
@@ -301,6 +302,8 @@ public class MenuScreenTests
 
         Assert.Contains("广告许可: 已同意", game.Do("press UIGDPR.ButtonGDPRAgree"));
         Assert.Equal(1, game.Gs.userConsent);
+        Assert.False(game.Shown("UIGDPR"));
+        game.Do("press UISettings.ButtonGDPR");
         Assert.Contains("广告许可: 已拒绝", game.Do("press UIGDPR.ButtonGDPRDecline"));
         Assert.Equal(0, game.Gs.userConsent);
         Assert.Equal(new[]
@@ -475,16 +478,17 @@ public class MenuScreenTests
     public void RateTestAsksOnlyWhenRateSettingsHoldAndMoreGamesOpensItsPage()
     {
         using var game = new TestGame();
-        game.Do("press UIMainMenu.ButtonRateTest");
+        UIMainMenu menu = game.Ui<UIMainMenu>("UIMainMenu");
+        menu.ButtonRateTest();
         Assert.False(game.Shown("UIRateUs"));
 
         (game.Gs.gamesPlayed, game.Gs.prizesWonCount) = (10, 1);
         game.Do("wait 60");
-        game.Do("press UIMainMenu.ButtonRateTest");
+        menu.ButtonRateTest();
         Assert.True(game.Shown("UIRateUs"));
         Assert.True(game.Gs.ratingShown);
 
-        game.Do("press UIMainMenu.ButtonMoreGamesTest");
+        menu.ButtonMoreGamesTest();
         Assert.Equal("https://www.example.com/games", UnityEngine.Application.openedUrls[^1]);
     }
 
@@ -496,7 +500,8 @@ public class MenuScreenTests
         game.Do("press UIDeck/Deck/ButtonCharacter");
         game.Do("press UIDeck/Deck/ButtonHome");
         game.Do("press UIMainMenu/ButtonVendingMachine");
-        game.Do("press GameUI.ChangeState Board");
+        game.Gs.gameUI.ChangeState(gameState.Board);
+        game.Do("wait 0");
         Assert.Equal(gameState.Vending, game.Ui<UIBoard>("UIBoard").previousGameState);
         game.Do("press UIDeck/Deck/ButtonMap");
         Assert.Equal(gameState.Vending, game.Ui<UIMap>("UIMap").previousGameState);

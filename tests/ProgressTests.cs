@@ -35,6 +35,8 @@ public class ProgressTests
         Assert.Equal("购买失败", game.Ui<UIPurchase>("UIPurchase").headerText.text);
         Assert.False(game.Gs.data.GetCharacter("flipskater.iap.character03").unlocked);
         Assert.Equal(50, game.Gs.coinsCount);
+        game.Do("press UIPurchase/okButton");
+        Assert.False(game.Shown("UIPurchase"));
 
         game.Do("press UIStore.ButtonBack");
         Assert.Equal(gameState.MainMenu, GameState.currentGameState);
@@ -47,11 +49,13 @@ public class ProgressTests
         game.Do("press UIDeck/Deck/ButtonBoards");
         Assert.Equal(gameState.Board, GameState.currentGameState);
         game.Do("press UIBoard.ButtonNext");
-        game.Do("press UIBoard.ButtonSelect");
+        Assert.Equal("No button shown for UIBoard.ButtonSelect", game.Do("press UIBoard.ButtonSelect"));
         Assert.Equal(0, game.Gs.data.selectedBoardId);
         Assert.True(game.Ui<UIBoard>("UIBoard").buyButton.activeSelf);
 
         game.Gs.data.boards[1].unlocked = true;
+        game.Do("press UIBoard.ButtonPrevious");
+        game.Do("press UIBoard.ButtonNext");
         game.Do("press UIBoard.ButtonSelect");
         Assert.Equal(1, game.Gs.data.selectedBoardId);
         Assert.True(game.Ui<UIBoard>("UIBoard").selectedButton.gameObject.activeSelf);

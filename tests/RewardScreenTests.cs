@@ -95,6 +95,7 @@ public class RewardScreenTests
     {
         using var game = new TestGame();
         game.Gs.coinsCount = 300;
+        game.Gs.freeSpinTime = DateTime.UtcNow.AddHours(1);
         string order = game.Gs.prizesOrder.ToString();
         Assert.Equal("123", string.Concat(order.OrderBy(c => c)));
         OpenVending(game);
@@ -117,7 +118,6 @@ public class RewardScreenTests
             Assert.Equal(i + 1, game.Gs.prizesWonCount);
             Assert.Equal(i + 1, game.Gs.spinCount);
             game.Do("press UIPrizeDialogue.ButtonManage");
-            game.Do("key escape");
         }
         Assert.Empty(NotificationCenter.scheduled);
         Assert.Equal(gameState.Vending, GameState.currentGameState);
@@ -137,6 +137,7 @@ public class RewardScreenTests
         using var game = new TestGame();
         game.Gs.coinsCount = 60;
         game.Gs.goldCount = 2;
+        game.Gs.freeSpinTime = DateTime.UtcNow.AddHours(1);
         UIVending vending = OpenVending(game);
 
         string shown = game.Do(PaidSpin);
@@ -159,6 +160,7 @@ public class RewardScreenTests
     {
         using var game = new TestGame();
         game.Gs.coinsCount = 99;
+        game.Gs.freeSpinTime = DateTime.UtcNow.AddHours(1);
         UIVending vending = OpenVending(game);
 
         game.Do(PaidSpin);
@@ -241,7 +243,8 @@ public class RewardScreenTests
         OpenVending(game);
         Assert.Contains("+ 25 金币", game.Player.Show());
 
-        string shown = game.Do("press GameState.ShowAd 0");
+        game.Gs.ShowAd(0);
+        string shown = game.Do("wait 0");
         int next = game.Gs.currentAdValue;
         Assert.Equal(25, game.Gs.coinsCount);
         Assert.True(game.Shown("UIVideoAd") && ad.UIPostAd.activeSelf && !ad.UIConnecting.activeSelf);
@@ -268,7 +271,8 @@ public class RewardScreenTests
         UIGameOver gameOver = game.Ui<UIGameOver>("UIGameOver");
         Assert.True(gameOver.performanceBoostButton.activeSelf);
 
-        string shown = game.Do("press GameState.ShowAd 1");
+        game.Gs.ShowAd(1);
+        string shown = game.Do("wait 0");
         Assert.InRange(game.Gs.performanceBoostTimer, 14.9f * 60, 15 * 60);
         Assert.False(game.Shown("UIVideoAd"));
         Assert.True(game.Shown("UIBoostNotification"));
@@ -317,7 +321,8 @@ public class RewardScreenTests
         game.Do("press UISaveMe.ButtonClose");
         Assert.Equal(25, game.Gs.coinsCount);
 
-        string shown = game.Do("press GameState.ShowAd 3");
+        game.Gs.ShowAd(3);
+        string shown = game.Do("wait 0");
         Assert.Equal(50, game.Gs.coinsCount);
         Assert.True(game.Ui<UIVideoAd>("UIVideoAd").UIDoubleUpPostAd.activeSelf);
         Assert.Contains("+50 | You doubled", shown);
@@ -336,7 +341,7 @@ public class RewardScreenTests
         UIVideoAd ad = game.Ui<UIVideoAd>("UIVideoAd");
         game.Gs.rewardedPlacement.ready = false;
         OpenVending(game);
-        game.Do("press GameState.ShowAd 0");
+        game.Gs.ShowAd(0);
         game.Do("wait 11.5");
         Assert.True(game.Shown("UIVideoAd") && ad.UIConnecting.activeSelf);
         Assert.InRange(ad.connectingFill.fillAmount, 0.01f, 0.1f);
@@ -346,7 +351,7 @@ public class RewardScreenTests
         Assert.Equal(gameState.Vending, GameState.currentGameState);
 
         // An ad that loads during the wait is shown and pays.
-        game.Do("press GameState.ShowAd 0");
+        game.Gs.ShowAd(0);
         game.Do("wait 2");
         game.Gs.rewardedPlacement.ready = true;
         game.Do("wait 0.2");
@@ -397,7 +402,8 @@ public class RewardScreenTests
         EndRun(game);
         UIGameOver gameOver = game.Ui<UIGameOver>("UIGameOver");
 
-        game.Do("press UIGameOver.ButtonPerformanceBoost");
+        gameOver.ButtonPerformanceBoost();
+        game.Do("wait 0");
         Assert.True(gameOver.UIPerformanceBoost.activeSelf);
         Assert.Equal(new[] { 0.2f, 0.4f, 0.6f, 0.8f }, new[] { gameOver.heightUpgradeFill, gameOver.accelerationUpgradeFill,
             gameOver.techniqueTrainFill, gameOver.coincentrationTrainFill }.Select(f => f.fillAmount), (a, b) => Math.Abs(a - b) < 1e-5);

@@ -21,8 +21,7 @@ public class StartTests
         string before = game.Player.Show();
         Assert.StartsWith("Unknown command: jump", game.Do("jump"));
         Assert.Equal("No button shown at UIMainMenu/NoSuchButton", game.Do("press UIMainMenu/NoSuchButton"));
-        Assert.Equal("No screen or component named UINothing", game.Do("press UINothing.ButtonPlay"));
-        Assert.Equal("UIVending is not shown", game.Do("press UIVending.ButtonSpin false"));
+        Assert.Equal("No button shown for UIVending.ButtonSpin false", game.Do("press UIVending.ButtonSpin false"));
         Assert.Equal(before, game.Player.Show());
     }
 }

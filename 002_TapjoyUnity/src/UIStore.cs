@@ -33,6 +33,7 @@ public class UIStore : MonoBehaviour
         ShopButton item = (Instantiate(Resources.Load(GameState.prefabsPath + "StoreButton"), Vector3.zero, Quaternion.identity) as GameObject).GetComponent<ShopButton>();
         item.iap_id = _iap_id;
         item.itemNameText.text = _name;
+        item.buyButton.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate { ButtonBuy(_iap_id); });
         item.gameObject.SetActive(true);
         item.transform.SetParent(itemsSlotsHolder, false);
         items.Add(item);

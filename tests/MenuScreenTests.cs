@@ -312,6 +312,17 @@ public class MenuScreenTests
         File.Delete(log);
     }
 
+    [Fact]
+    public void BackInSettingsClosesTheConsentDialogFirst()
+    {
+        using var game = new TestGame();
+        game.Do("press UIMainMenu/ButtonSettings");
+        game.Do("press UISettings.ButtonGDPR");
+        game.Do("back");
+        Assert.False(game.Shown("UIGDPR"));
+        Assert.True(game.Shown("UISettings"));
+    }
+
     // ---- Rate us ----
 
     /// <summary>A player who has won a prize and played 10 games: the main menu asks for a rating.</summary>
@@ -500,5 +511,16 @@ public class MenuScreenTests
         Assert.Equal(gameState.Vending, game.Ui<UIBoard>("UIBoard").previousGameState);
         game.Do("press UIDeck/Deck/ButtonMap");
         Assert.Equal(gameState.Vending, game.Ui<UIMap>("UIMap").previousGameState);
+    }
+
+    [Fact]
+    public void BoardsOpenedFromTheMapGoBackToTheMap()
+    {
+        using var game = new TestGame();
+        game.Do(Deck + "Tricks");
+        game.Do(Deck + "Map");
+        game.Do(Deck + "Boards");
+        game.Do("press UIBoard.ButtonBack");
+        Assert.True(game.Shown("UIMap"));
     }
 }

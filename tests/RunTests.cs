@@ -134,6 +134,7 @@ public class RunTests
         game.Do("touch up");
         Assert.Contains("着陆时，确保你的冲浪板是对齐的", game.Do("wait 1"));
         Assert.False(game.Gs.board.crashed);
+        Assert.Contains("(点击继续)", game.Do("wait 5.5"));
 
         game.Do("press UIGame.TutorialButtonPressed");
         Assert.Contains("持续旋转", game.Do("wait 1.5"));
@@ -142,6 +143,18 @@ public class RunTests
         Assert.Contains("旋转得越高越好!", game.Do("show"));
         Assert.True(game.Gs.tutorialComplete);
         Assert.Equal(1, game.Gs.board.flipCount);
+    }
+
+    [Fact]
+    public void PauseAndResumeInTheTutorialsFrozenTakeOffKeepTheBoardInTheAir()
+    {
+        using var game = new TestGame();
+        game.Do("press UIMainMenu/ButtonPlay");
+        game.Do("press UIGame.TutorialButtonPressed");
+        game.Do("wait 1.5");
+        game.Do("back");
+        game.Do("back");
+        Assert.False(game.Gs.board.onRamp);
     }
 
     [Fact]
@@ -182,6 +195,17 @@ public class RunTests
         Assert.Equal(gameState.MainMenu, GameState.currentGameState);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(game.Gs.board.waiting);
+    }
+
+    [Fact]
+    public void NewRunAfterExitShowsAFreshScore()
+    {
+        using var game = StartRun();
+        Jump(game, OneFlip);
+        game.Do("back");
+        game.Do("press UIGame/UIPause/BgImage/ButtonExit");
+        game.Do("press UIMainMenu/ButtonPlay");
+        Assert.Equal("0", game.Gs.uiGame.scoreText.text);
     }
 
     [Fact]

@@ -78,6 +78,8 @@ public class Board : MonoBehaviour
         transform.position = new Vector3(-ramp.width / 2f, 0, LaneZ());
         transform.rotation = Quaternion.identity;
         boardSfx.Stop();
+        gs.uiGame.scoreText.text = score.ToString();
+        gs.uiGame.pickupText.text = pickups.ToString();
 
         if (characterId != gs.data.selectedCharacterId)
         {
@@ -122,7 +124,7 @@ public class Board : MonoBehaviour
 
     void Update()
     {
-        if (GameState.currentGameState != gameState.Game || crashed || handplant || Time.timeScale == 0)
+        if (GameState.currentGameState != gameState.Game || crashed || handplant || Time.deltaTime == 0)
         {
             return;
         }
@@ -184,6 +186,10 @@ public class Board : MonoBehaviour
         {
             lastPickupTime = Time.time;
             gs.SpawnPickup(new Vector3(transform.position.x, apex * 0.8f, LaneZ()), activeLane);
+        }
+        if (!gs.tutorialComplete && gs.uiGame.tutorialStep == 3)
+        {
+            gs.uiGame.tutorialStep = 2;
         }
         if (!gs.tutorialComplete && (gs.uiGame.tutorialStep == 1 || gs.uiGame.tutorialStep == 2))
         {
@@ -285,10 +291,6 @@ public class Board : MonoBehaviour
             gs.uiGame.tutorialStep = 4;
             gs.uiGame.ContinueTutorial();
             gs.tutorialComplete = true;
-        }
-        else if (!gs.tutorialComplete && gs.uiGame.tutorialStep == 3)
-        {
-            gs.uiGame.tutorialStep = 2;
         }
         rotation = 0;
         direction = -direction;

@@ -34,11 +34,7 @@ public class UIBoard : MonoBehaviour
         {
             previousGameState = GameState.Instance.gameUI.UITrick.GetComponent<UITrick>().previousGameState;
         }
-        else if (GameState.previousGameState == gameState.Map)
-        {
-            previousGameState = GameState.Instance.gameUI.UIMap.GetComponent<UIMap>().previousGameState;
-        }
-        else if (GameState.previousGameState == gameState.MainMenu || GameState.previousGameState == gameState.GameOver || GameState.previousGameState == gameState.Vending)
+        else if (GameState.previousGameState == gameState.MainMenu || GameState.previousGameState == gameState.GameOver || GameState.previousGameState == gameState.Vending || GameState.previousGameState == gameState.Map)
         {
             previousGameState = GameState.previousGameState;
         }

@@ -24,7 +24,10 @@ public class UISettings : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
-            GameState.Instance.gameUI.ChangeState(gameState.MainMenu);
+            if (GameState.Instance.gameUI.UIGDPR.activeSelf)
+                GameState.Instance.gameUI.UIGDPR.GetComponent<UIDialogue>().Close();
+            else
+                GameState.Instance.gameUI.ChangeState(gameState.MainMenu);
         }
     }
 

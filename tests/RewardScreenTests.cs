@@ -309,6 +309,21 @@ public class RewardScreenTests
     }
 
     [Fact]
+    public void SaveMeVideoWithNoAdToGiveShowsTheNoticeAndOkEndsTheRun()
+    {
+        string log = TestGame.NewTrackerLog();
+        Environment.SetEnvironmentVariable("SKATE_NO_ADS", "1");
+        using var game = new TestGame();
+        Environment.SetEnvironmentVariable("SKATE_NO_ADS", null);
+        Crash(game);
+        game.Do("press GameState.ShowAd 2");
+        Assert.True(game.Shown("UIVideoAd") && game.Ui<UIVideoAd>("UIVideoAd").UINoAd.activeSelf);
+        game.Do("press UIVideoAd.ButtonNoAdsOk");
+        Assert.True(game.Shown("UIGameOver") && !game.Shown("UIVideoAd"));
+        Assert.StartsWith("Match MatchId=", System.IO.File.ReadAllText(log));
+    }
+
+    [Fact]
     public void DoubleUpVideoPaysThePinataAgain()
     {
         using var game = new TestGame();

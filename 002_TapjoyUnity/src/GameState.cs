@@ -121,6 +121,7 @@ public class GameState : MonoBehaviour
         LoadBase();
         rewardedPlacement = new AdPlacement("rewarded");
         rewardedPlacement.Finished += RewardedAdFinished;
+        rewardedPlacement.NoAd += _placement => gameUI.UIVideoAd.GetComponent<UIVideoAd>().ShowNoAds();
         interstitialsPlacement = new AdPlacement("interstitial");
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the MC ads plugin (MCAdsPlugin): a placement that always has an ad, and whose Show finishes it at once.
+// Stand-in for the MC ads plugin (MCAdsPlugin): a placement that always has an ad, and whose Show finishes it at once; with the environment variable SKATE_NO_ADS set, the ads service has no ad to give.
 using System;
 
 namespace MCAdsPlugin
@@ -6,6 +6,7 @@ namespace MCAdsPlugin
     public class AdPlacement
     {
         bool showing;
+        readonly bool noAd = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("SKATE_NO_ADS"));
 
         public AdPlacement(string id) { this.id = id; }
 
@@ -17,14 +18,21 @@ namespace MCAdsPlugin
 
         /// <summary>Raised with the placement id when a shown ad is finished.</summary>
         public event Action<string> Finished;
+        /// <summary>Raised with the placement id when Show finds the ads service has no ad to give.</summary>
+        public event Action<string> NoAd;
 
         public bool IsReady() => ready;
         public bool IsShowing() => showing;
 
         public void Show()
         {
-            showing = true;
             showCount++;
+            if (noAd)
+            {
+                NoAd?.Invoke(id);
+                return;
+            }
+            showing = true;
             try { Finished?.Invoke(id); }
             finally { showing = false; }
         }

@@ -177,6 +177,21 @@ public class Player
     }
 
     /// <summary>
+    /// Whether a player sees the object: active, and not shrunk to nothing by a scale of 0 on its way up.
+    /// </summary>
+    static bool Shown(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            if (t.localScale == Vector3.zero)
+            {
+                return false;
+            }
+        }
+        return go.activeInHierarchy;
+    }
+
+    /// <summary>
     /// The object at the path, under the scene's root or the canvas.
     /// </summary>
     Transform Find(string path)
@@ -200,7 +215,7 @@ public class Player
             }
             shown.Add(field.Name);
             string[] texts = screen.GetComponentsInChildren<TextMeshProUGUI>()
-                .Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.text.Replace("\n", " ")).ToArray();
+                .Where(t => t.enabled && !string.IsNullOrEmpty(t.text) && Shown(t.gameObject)).Select(t => t.text.Replace("\n", " ")).ToArray();
             if (texts.Length > 0)
             {
                 lines.Add("  [" + field.Name + "] " + string.Join(" | ", texts));

@@ -15,10 +15,22 @@ public class ConsoleTests
         game.Gs.freeSpinTime = DateTime.UtcNow.AddHours(1);
         game.Do("press UIMainMenu/ButtonVendingMachine");
         string before = game.Player.Show();
+        Assert.DoesNotContain("免费金币", before);
         Assert.Equal("No button shown for UIVending.DebugButton", game.Do("press UIVending.DebugButton"));
         Assert.Equal("No button shown for UIVending.ButtonSpin true", game.Do("press UIVending.ButtonSpin true"));
         Assert.Equal("No button shown for UIVending.SpinGold", game.Do("press UIVending.SpinGold"));
         Assert.Equal(before, game.Player.Show());
+    }
+
+    [Fact]
+    public void LockAllButtonLocksWhatWasUnlockedAndSavesIt()
+    {
+        using var game = new TestGame();
+        game.Gs.data.characters[1].unlocked = true;
+        game.Do("press UIMainMenu/ButtonVendingMachine");
+        game.Do("press UIVending.DebugButton2");
+        game.Restart();
+        Assert.False(game.Gs.data.characters[1].unlocked);
     }
 
     [Fact]

@@ -163,7 +163,8 @@ public class MenuScreenTests
         game.Gs.goldCount = 2;
         game.Do(Deck + "Character");
         game.Do("press UICharacter.StartTraining 0");
-        string shown = game.Do("press UICharacter.FinishTraining");
+        game.Ui<UICharacter>("UICharacter").FinishTraining();
+        string shown = game.Do("wait 0.1");
         Assert.Contains("[UINotEnoughGems] 钻石不足", shown);
         Assert.Equal(2, game.Gs.goldCount);
         Assert.Equal(3, game.Gs.data.characters[0].technique);

@@ -388,6 +388,9 @@ public static class Scene
         gameOver.UIPerformanceBoost = Dialog(Node(gameOver.transform, "UIPerformanceBoost"));
         gameOver.infoHolder = Path(gameOver.transform, "InfoHolder");
         gameOver.buttonSpinNow = Path(gameOver.transform, "ButtonSpinNow");
+        gameOver.performanceBoostButton = Path(gameOver.transform, "ButtonPerformanceBoost");
+        gameOver.buttonViewVideo = Path(gameOver.transform, "ButtonViewVideo");
+        gameOver.adValueText = Text(Node(gameOver.buttonViewVideo.transform, "adValueText")).GetComponent<TextMeshProUGUI>();
         gameOver.buttonSpinNowText = Path(gameOver.transform, "ButtonSpinNow/SpinText").GetComponent<TextMeshProUGUI>();
         gameOver.vendingTutorialText = Path(gameOver.transform, "StepVending/VendingTutorialText");
         gameOver.vendingTutorial = new[] { Path(gameOver.transform, "StepVending") };
@@ -421,6 +424,12 @@ public static class Scene
         prize.buttonManage = Path(vending.UIPrize.transform, "BgImage/ButtonManage");
         prize.buttonUpgradeNow = Path(vending.UIPrize.transform, "BgImage/ButtonUpgradeNow");
         Wire(prize);
+        vending.buttonSpin = Path(vending.transform, "InfoBg/ButtonSpin");
+        vending.spinPriceText = Text(Node(vending.buttonSpin.transform, "spinPriceText")).GetComponent<TextMeshProUGUI>();
+        vending.buttonFreeSpin = Path(vending.transform, "InfoBg/ButtonFreeSpin");
+        vending.buttonBack = Path(vending.transform, "ButtonBack");
+        vending.buttonAd = Path(vending.transform, "ButtonVideo");
+        vending.adValueText = Text(Node(vending.buttonAd.transform, "adValueText")).GetComponent<TextMeshProUGUI>();
         vending.vendingMachine = Node(vending.transform, "VendingMachine");
         vending.vendingMachine.AddComponent<VendingMachine>();
         vending.vendingMachine.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController(new AnimationClip("EnterScene", 1.5f), new AnimationClip("prize", 2f));

@@ -53,6 +53,18 @@ public class ConsoleSceneTests
     }
 
     [Fact]
+    public void VendingButtonsTextsHideWithTheButtons()
+    {
+        using var game = new TestGame();
+        string free = game.Do("press UIMainMenu/ButtonVendingMachine");
+        Assert.DoesNotContain("抽奖", free);
+        Assert.DoesNotContain("| 100", free);
+        string spinning = game.Do("press UIVending.ButtonSpin true");
+        Assert.DoesNotContain("返回", spinning);
+        Assert.DoesNotContain("免费奖品", spinning);
+    }
+
+    [Fact]
     public void StartWithRateConditionsMetShowsTheRateDialog()
     {
         using var game = new TestGame();

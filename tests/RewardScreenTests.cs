@@ -241,7 +241,8 @@ public class RewardScreenTests
         using var game = new TestGame();
         UIVideoAd ad = game.Ui<UIVideoAd>("UIVideoAd");
         OpenVending(game);
-        Assert.Contains("+ 25 金币", game.Player.Show());
+        TMPro.TextMeshProUGUI offer = game.Ui<UIVending>("UIVending").adValueText;
+        Assert.Equal("+ 25 金币", offer.text);
 
         game.Gs.ShowAd(0);
         string shown = game.Do("wait 0");
@@ -256,9 +257,9 @@ public class RewardScreenTests
         Assert.Equal(25 + next, game.Gs.coinsCount);
         Assert.Contains("You have received " + next + " coins", game.Player.Show());
 
-        shown = game.Do("press UIVideoAd.Close");
+        game.Do("press UIVideoAd.Close");
         Assert.False(game.Shown("UIVideoAd"));
-        Assert.Contains("+ " + game.Gs.currentAdValue + " 金币", shown);
+        Assert.Equal("+ " + game.Gs.currentAdValue + " 金币", offer.text);
         game.Restart();
         Assert.Equal(25 + next, game.Gs.coinsCount);
     }

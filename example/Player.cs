@@ -104,6 +104,11 @@ public class Player
                 Step(1);
                 break;
             case "key":
+                if (words.Length != 2 || words[1] != "escape")
+                {
+                    return "key takes escape (the Back key)";
+                }
+                goto case "back";
             case "back":
                 Host.PressKey(KeyCode.Escape);
                 Step(1);
@@ -143,7 +148,7 @@ public class Player
         if (words[0].Split('.').Length != 2)
         {
             Transform button = Find(words[0]);
-            if (button == null || !button.gameObject.activeInHierarchy)
+            if (button == null || !Reachable(button.gameObject))
             {
                 return "No button shown at " + words[0];
             }
@@ -152,7 +157,7 @@ public class Player
         }
         string call = string.Join(" ", words.Select(w => w.Split('=')[0]));
         string value = words[words.Length - 1].Split('=').Skip(1).FirstOrDefault();
-        var listener = Scene.Listeners(gs).FirstOrDefault(l => l.call == call && l.widget.activeInHierarchy);
+        var listener = Scene.Listeners(gs).FirstOrDefault(l => l.call == call && Reachable(l.widget));
         if (listener.widget == null)
         {
             return "No button shown for " + call;
@@ -189,6 +194,17 @@ public class Player
             }
         }
         return go.activeInHierarchy;
+    }
+
+    /// <summary>
+    /// Whether a tap reaches the object: shown, and inside the topmost open dialog or ads screen if
+    /// one is open (drawn last, as a canvas draws later objects over earlier ones; its background
+    /// takes the taps on what lies under it).
+    /// </summary>
+    bool Reachable(GameObject go)
+    {
+        MonoBehaviour top = gs.gameUI.GetComponentsInChildren<MonoBehaviour>().LastOrDefault(c => c is UIDialogue || c is UIVideoAd);
+        return Shown(go) && (top == null || go.transform.IsChildOf(top.transform));
     }
 
     /// <summary>

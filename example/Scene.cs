@@ -88,8 +88,7 @@ public static class Scene
         ("UIGame", "UIPause/BgImage/ButtonExit", gameState.MainMenu, "ExitButton"),
         ("UIGameOver", "ButtonPlay", gameState.Game, "ButtonPlay"),
         ("UIGameOver", "MainMenuButton", gameState.MainMenu, "MainMenuButton"),
-        ("UIGameOver", "ButtonVending", gameState.Vending, "ButtonVending"),
-        ("UIGameOver", "ButtonSpinNow", gameState.Vending, null),
+        ("UIGameOver", "ButtonSpinNow", gameState.Vending, "ButtonVending"),
         ("UISettings", "ButtonStore", gameState.Store, null),
         ("UICharacter", "vendingButton", gameState.Vending, null),
         ("UITrick", "vendingButton", gameState.Vending, null),
@@ -262,6 +261,8 @@ public static class Scene
                 Text(Path(Screen(gs, screenPaths.Key).transform, path));
             }
         }
+        // The ads screen is drawn over every screen and dialog.
+        gs.gameUI.UIVideoAd.transform.SetParent(gs.gameUI.transform, false);
         BuildScreens(gs);
         foreach (var screen in screens.Keys)
         {
@@ -279,7 +280,8 @@ public static class Scene
                 Listen(gs, button, transition.screen + "." + transition.handler);
             }
             button.AddComponent<StateTransition>().selection = transition.state;
-            button.AddComponent<ButtonSquash>();
+            // A prefab holds the rest scale: Start may run while the button eases in from 0.
+            button.AddComponent<ButtonSquash>().keepStartingScale = true;
         }
         foreach (var listener in listeners)
         {
@@ -394,13 +396,20 @@ public static class Scene
         gameOver.buttonSpinNowText = Path(gameOver.transform, "ButtonSpinNow/SpinText").GetComponent<TextMeshProUGUI>();
         gameOver.vendingTutorialText = Path(gameOver.transform, "StepVending/VendingTutorialText");
         gameOver.vendingTutorial = new[] { Path(gameOver.transform, "StepVending") };
-        gameOver.buttons = new[] { "ButtonPlay", "MainMenuButton", "ButtonVending", "ButtonSpinNow" }.Select(b => Node(gameOver.transform, b)).ToArray();
+        gameOver.buttons = new[] { "ButtonPlay", "MainMenuButton", "ButtonSpinNow" }.Select(b => Node(gameOver.transform, b)).ToArray();
 
         UIMainMenu mainMenu = ui.UIMainMenu.GetComponent<UIMainMenu>();
         mainMenu.pinataButton = Path(mainMenu.transform, "pinataButton");
+        mainMenu.pinataTimerText = Text(Node(mainMenu.pinataButton.transform, "pinataTimerText")).GetComponent<TextMeshProUGUI>();
 
         UICharacter character = ui.UICharacter.GetComponent<UICharacter>();
         character.UISetName = Dialog(Node(character.transform, "UISetName"));
+        character.selectedButton = (Button)Make(character.transform, "ButtonSelected", typeof(Button));
+        character.selectButton = (Button)Make(character.transform, "ButtonSelect", typeof(Button));
+        character.buttonStartTechnique = Path(character.transform, "TechniqueGroup/ButtonStartTechnique");
+        character.buttonStartCoincentration = Path(character.transform, "CoincentrationGroup/ButtonStartCoincentration");
+        character.techniqueTrainingText = Path(character.transform, "TechniqueGroup/TechniqueTrainingText").GetComponent<TextMeshProUGUI>();
+        character.coincentrationTrainingText = Path(character.transform, "CoincentrationGroup/CoincentrationTrainingText").GetComponent<TextMeshProUGUI>();
         character.priceText = (TextMeshProUGUI)Make(Node(character.transform, "buyButton").transform, "priceText", typeof(TextMeshProUGUI));
         character.nameInputField = Path(character.UISetName.transform, "BgImage/NameInputField").AddComponent<TMP_InputField>();
 

@@ -73,6 +73,16 @@ public class ConsoleSceneTests
         game.Gs.SaveBase();
         game.Restart();
         Assert.True(game.Shown("UIRateUs"));
+        Assert.Equal("No button shown at UIMainMenu/ButtonPlay", game.Do("press UIMainMenu/ButtonPlay"));
+    }
+
+    [Fact]
+    public void CharacterScreenPrintsOnlyTheTextsOfWhatItShows()
+    {
+        using var game = new TestGame();
+        game.Gs.coinsCount = 100;
+        Assert.Contains("已选择 | 风格 | 训练获取更多的积分 | 升级 |", game.Do("press UIDeck/Deck/ButtonCharacter"));
+        Assert.Contains("训练获取更多的积分 | 升级! 0分 ", game.Do("press UICharacter.StartTraining 0"));
     }
 
     [Fact]
@@ -80,6 +90,8 @@ public class ConsoleSceneTests
     {
         using var game = RunTests.StartRun();
         game.Do("back");
+        Assert.StartsWith("No button shown", game.Do("press UIGame/UIPause/BgImage/ButtonExit"));
+        game.Do("wait 0");
         game.Do("press UIGame/UIPause/BgImage/ButtonExit");
         Assert.Equal(gameState.MainMenu, GameState.currentGameState);
     }

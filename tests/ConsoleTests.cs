@@ -12,6 +12,7 @@ public class ConsoleTests
     public void ReleaseStartRefusesButtonsNotShown()
     {
         using var game = new TestGame();
+        Assert.Equal("No button shown at UIMainMenu/ButtonRateTest", game.Do("press UIMainMenu/ButtonRateTest"));
         game.Gs.freeSpinTime = DateTime.UtcNow.AddHours(1);
         game.Do("press UIMainMenu/ButtonVendingMachine");
         string before = game.Player.Show();
@@ -92,6 +93,7 @@ public class ConsoleTests
     {
         using var game = new TestGame(developmentBuild: true);
         Assert.Equal("touch takes x and y as numbers", game.Do("touch down abc def"));
+        Assert.Equal("key takes escape (the Back key)", game.Do("key space"));
         game.Do("press UIMainMenu/buttonDebug");
         Assert.Equal("Cannot read abc as a number", game.Do("press UIDebug.OnGameSpeedValueChange gameSpeedSlider=abc"));
         Assert.Equal("Cannot read yes as true or false", game.Do("press UIDebug.OnKeepSpeedToggleChanged keepSpeedToggle=yes"));

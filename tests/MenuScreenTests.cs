@@ -43,6 +43,9 @@ public class MenuScreenTests
     public void PinataCountdownShowsMinutesHoursOrReady()
     {
         using var game = new TestGame();
+        Assert.DoesNotContain("准备!", game.Do("show"));
+        game.Gs.pinataCount = 1;
+        ReopenMenu(game);
         game.Gs.pinataTime = DateTime.UtcNow.AddMinutes(5).AddSeconds(30);
         Assert.Matches("\\[UIMainMenu\\].*5分 (29|30)秒", game.Do("wait 0.1"));
         game.Gs.pinataTime = DateTime.UtcNow.AddHours(2).AddMinutes(5).AddSeconds(30);
@@ -453,6 +456,19 @@ public class MenuScreenTests
         }
         game.Do("key escape");
         Assert.True(game.Player.quit);
+    }
+
+    [Fact]
+    public void StoreOpenedFromSettingsGoesBackToSettings()
+    {
+        using var game = new TestGame();
+        game.Do("press UIMainMenu/ButtonSettings");
+        game.Do("press UISettings/ButtonStore");
+        game.Do("press UIStore.ButtonBack");
+        Assert.True(game.Shown("UISettings"));
+        game.Do("press UISettings/ButtonStore");
+        game.Do("key escape");
+        Assert.Equal(gameState.Settings, GameState.currentGameState);
     }
 
     [Fact]

@@ -169,6 +169,7 @@ public class RewardScreenTests
         Assert.True(game.Shown("UINotEnoughGems"));
         Assert.Contains("金币不足", shown);
         Assert.Contains("钻石不足", shown);
+        Assert.Equal("No button shown at UIVending/ButtonBack", game.Do("press UIVending/ButtonBack"));
         Assert.False(vending.UISpinWithCash.activeSelf);
         Assert.False(vending.UIPrize.activeSelf);
         Assert.Equal((99, 0, 0, 0), (game.Gs.coinsCount, game.Gs.goldCount, game.Gs.spinCount, game.Gs.prizesWonCount));
@@ -179,7 +180,7 @@ public class RewardScreenTests
     {
         using var game = new TestGame();
         EndRun(game);
-        game.Do("press UIGameOver/ButtonVending");
+        game.Do("press UIGameOver/ButtonSpinNow");
         Assert.Equal(gameState.Vending, GameState.currentGameState);
         game.Do("press UIVending.ButtonBack");
         Assert.Equal(gameState.GameOver, GameState.currentGameState);
@@ -406,6 +407,18 @@ public class RewardScreenTests
             else
                 Assert.Contains("60 下次金币奖励", shown);
         }
+    }
+
+    [Fact]
+    public void GameOverVendingButtonEndsTheTutorialAndTheButtonsShowAgainAfterIt()
+    {
+        using var game = new TestGame();
+        Assert.Contains("免费奖品!", EndRun(game));
+        game.Do("press UIGameOver/ButtonSpinNow");
+        game.Do("press UIVending/ButtonBack");
+        string shown = game.Do("wait 1");
+        Assert.Contains("自动售货机 | 旋转可用!", shown);
+        Assert.DoesNotContain("免费奖品!", shown);
     }
 
     [Fact]

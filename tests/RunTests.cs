@@ -191,6 +191,7 @@ public class RunTests
         Assert.NotEqual(position, game.Gs.board.transform.position);
 
         game.Do("back");
+        game.Do("wait 0.3");
         game.Do("press UIGame/UIPause/BgImage/ButtonExit");
         Assert.Equal(gameState.MainMenu, GameState.currentGameState);
         Assert.Equal(1f, Time.timeScale);
@@ -203,6 +204,7 @@ public class RunTests
         using var game = StartRun();
         Jump(game, OneFlip);
         game.Do("back");
+        game.Do("wait 0.3");
         game.Do("press UIGame/UIPause/BgImage/ButtonExit");
         game.Do("press UIMainMenu/ButtonPlay");
         Assert.Equal("0", game.Gs.uiGame.scoreText.text);

@@ -14,7 +14,7 @@ public class UIStore : MonoBehaviour
 
     void OnEnable()
     {
-        if (GameState.previousGameState != gameState.Settings && GameState.previousGameState != gameState.Store)
+        if (GameState.previousGameState != gameState.Store)
         {
             previousGameState = GameState.previousGameState;
         }
@@ -43,7 +43,7 @@ public class UIStore : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
-            GameState.Instance.gameUI.ChangeState(gameState.MainMenu);
+            ButtonBack();
         }
     }
 

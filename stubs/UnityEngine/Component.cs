@@ -101,6 +101,13 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
+        public bool IsChildOf(Transform ancestor)
+        {
+            for (var t = this; t != null; t = t.parentValue)
+                if (t == ancestor) return true;
+            return false;
+        }
+
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             for (var p = newParent; p != null; p = p.parentValue)

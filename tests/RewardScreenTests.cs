@@ -376,6 +376,14 @@ public class RewardScreenTests
         Assert.True(ad.UIPostAd.activeSelf);
         game.Do("press UIVideoAd.Close");
 
+        // While time is frozen the wait runs out all the same.
+        game.Gs.rewardedPlacement.ready = false;
+        UnityEngine.Time.timeScale = 0;
+        game.Gs.ShowAd(0);
+        game.Do("wait 12.3");
+        Assert.False(game.Shown("UIVideoAd"));
+        UnityEngine.Time.timeScale = 1;
+
         // For Save Me the run ends.
         game.Do("press UIVending.ButtonBack");
         game.Gs.rewardedPlacement.ready = false;

@@ -5,7 +5,7 @@ public class ButtonSquash : MonoBehaviour
 	public bool keepStartingScale;
 	public Vector3 startingScale = new Vector3(1f, 1f, 1f);
 	private RectTransform rect;
-	public float duration = 0.5f;
+	public float duration = 0.2f;
 	private bool animationRunning = false;
 	public float amplitude = 0.2f;
 	public float frequency = 2f;
@@ -64,8 +64,6 @@ public class ButtonSquash : MonoBehaviour
 	private System.Collections.IEnumerator SquashCoroutine() {
 		// Unscaled time keeps the pop running while timeScale is 0.
 		float timeStarted = Time.unscaledTime;
-
-		duration = 0.2f;
 
 		float scale;
 

@@ -6,9 +6,9 @@ public class CameraFacingBillboard : MonoBehaviour
 
      void Update()
      {
-         // Forward points along the camera's back direction, with camera up, so billboards stay
-         // parallel.
-         transform.LookAt(transform.position + m_Camera.transform.rotation * Vector3.back,
+         // Forward points along the camera's forward direction, with camera up, so the front
+         // faces the camera and billboards stay parallel.
+         transform.LookAt(transform.position + m_Camera.transform.rotation * Vector3.forward,
              m_Camera.transform.rotation * Vector3.up);
      
          // Offset is along world Z and requires a parent.

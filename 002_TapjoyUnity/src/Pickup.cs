@@ -55,8 +55,6 @@ public class Pickup : MonoBehaviour
             pickingUp = true;
             StartCoroutine(PickupCoroutine());
         }
-
-        pickingUp = false;
     }
 
     private IEnumerator PickupCoroutine()
@@ -114,10 +112,10 @@ public class Pickup : MonoBehaviour
         if (active)
         {
             SoundManager.Instance.PlayClipAtPoint(SoundManager.Instance.sfx_coinPickup, transform.position, Random.Range(0.6f,0.8f), 1f);
-        }     
-        active = false;
-        PickUp();
-        GameState.Instance.board.pickups += 1;
-        GameState.Instance.coinsCount += 1;
+            active = false;
+            PickUp();
+            GameState.Instance.board.pickups += 1;
+            GameState.Instance.coinsCount += 1;
+        }
     }
 }

@@ -141,7 +141,7 @@ public class SoundManager : MonoBehaviour {
 					tempAS.pitch = _pitch;
 					tempAS.volume = _volume;
 					tempAS.Play ();
-					StartCoroutine (DisableInSeconds (sfxs [sfx], _clip.length));
+					StartCoroutine (DisableInSeconds (sfxs [sfx], _clip.length / _pitch));
 					break;
 				}
 			}

@@ -135,7 +135,7 @@ public class UIDeck : MonoBehaviour
         if (!shown)
         {
             OnChinesization();
-            deck.GetComponent<RectTransform>().anchoredPosition = new Vector3(deck.transform.position.x, -200);
+            deck.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -200);
             gameObject.SetActive(true);
 
         }
@@ -194,7 +194,7 @@ public class UIDeck : MonoBehaviour
 
     public void Hide()
     {
-        deck.GetComponent<RectTransform>().anchoredPosition = new Vector3(deck.transform.position.x, -200);
+        deck.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -200);
         shown = false;
         gameObject.SetActive(false);
     }

@@ -37,6 +37,7 @@ public class UIGame : MonoBehaviour
     private int prevTrickScore = -1;
     private float scoreSfxPitch = 0.9f;
     private float stepAlignedStart;
+    private float timeScaleBeforePause = 1f;
     private bool spinned_at_first_try = true; // 追踪是否第一次尝试就成功旋转（用于第三步）
     public GameObject continueText;
     public Blink blink;
@@ -287,6 +288,7 @@ public class UIGame : MonoBehaviour
         {
             GameState.Instance.board.boardSfx.Stop();
 
+            timeScaleBeforePause = Time.timeScale;
             Time.timeScale = 0;
             UIPause.GetComponent<UIDialogue>().Show();
         }
@@ -302,7 +304,7 @@ public class UIGame : MonoBehaviour
 
     public void UnpauseButon()
     {
-        Time.timeScale = 1;
+        Time.timeScale = timeScaleBeforePause;
     }
 
     public void ContinueTutorial()

@@ -11,6 +11,8 @@ public class UINotification : MonoBehaviour
     // Sets the length of the notification
     public float duration = 3f;
 
+    private Coroutine slide;
+
     /// <summary>
     /// Displays the notification.
     /// </summary>
@@ -20,7 +22,8 @@ public class UINotification : MonoBehaviour
         notification.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 100);
         gameObject.SetActive(true);
 
-        StartCoroutine(SlideIn());
+        if (slide != null) StopCoroutine(slide);
+        slide = StartCoroutine(SlideIn());
     }
 
     // Moves the notification in and out of the screen

@@ -164,7 +164,7 @@ public class UIVideoAd : MonoBehaviour
         connectingFill.fillAmount = 1f;
         while (Time.unscaledTime - startTime < maxWaitTime)
         {
-            yield return new WaitForSeconds(0.1f);
+            yield return new WaitForSecondsRealtime(0.1f);
             // The fill drains from 1 to 0 over the wait. After 3 of 12 seconds it is 0.75.
             connectingFill.fillAmount = 1f - Mathf.Clamp01((Time.unscaledTime - startTime) / (float)maxWaitTime);
             if (!GameState.Instance.rewardedPlacement.IsReady() && !GameState.Instance.rewardedPlacement.IsShowing())

@@ -1,4 +1,4 @@
-// Stand-in for Unity's MonoBehaviour, messages found by reflection, and coroutines (Coroutine, YieldInstruction, WaitForSeconds).
+// Stand-in for Unity's MonoBehaviour, messages found by reflection, and coroutines (Coroutine, YieldInstruction, WaitForSeconds, WaitForSecondsRealtime).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,6 +74,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    /// <summary>A wait in unscaled time: it runs out while timeScale is 0.</summary>
+    public sealed class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+    }
+
     /// <summary>A running coroutine: a stack of enumerators (nested IEnumerator yields run inside it) and what it waits for.</summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -85,6 +92,7 @@ namespace UnityEngine
         internal Coroutine waitingOn;
         internal int yieldFrame;
         internal float? resumeAt;
+        internal bool realtime;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
@@ -93,7 +101,7 @@ namespace UnityEngine
             stack.Push(root);
         }
 
-        internal bool Ready => !done && waitingOn == null && Host.frameCount > yieldFrame && (resumeAt == null || Time.time >= resumeAt.Value);
+        internal bool Ready => !done && waitingOn == null && Host.frameCount > yieldFrame && (resumeAt == null || (realtime ? Time.unscaledTime : Time.time) >= resumeAt.Value);
 
         /// <summary>Runs the body up to its next yield.</summary>
         internal void Advance()
@@ -118,7 +126,8 @@ namespace UnityEngine
                     case IEnumerator nested: stack.Push(nested); continue;
                     case Coroutine other when !other.done: waitingOn = other; other.waiters.Add(this); return;
                     case Coroutine _: continue;
-                    case WaitForSeconds wait: resumeAt = Time.time + wait.seconds; return;
+                    case WaitForSeconds wait: resumeAt = Time.time + wait.seconds; realtime = false; return;
+                    case WaitForSecondsRealtime wait: resumeAt = Time.unscaledTime + wait.seconds; realtime = true; return;
                     default: return;
                 }
             }

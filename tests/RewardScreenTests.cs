@@ -386,7 +386,6 @@ public class RewardScreenTests
 
         // For Save Me the run ends.
         game.Do("press UIVending.ButtonBack");
-        game.Gs.rewardedPlacement.ready = false;
         Crash(game);
         game.Do("press GameState.ShowAd 2");
         game.Do("wait 12.1");

@@ -783,7 +783,7 @@ public class Data
                 0.6f,
                 0.4f,
                 0.2f
-            }[coincentration + (((double)GameState.Instance.performanceBoostTimer <= 0.0) ? 0 : 1)];
+            }[coincentration + ((GameState.Instance.performanceBoostTimer <= 0f) ? 0 : 1)];
         }
 
         public float GetScoreMultiplier()
@@ -803,7 +803,7 @@ public class Data
                 2.8f,
                 3f,
                 3.2f
-            }[technique + (((double)GameState.Instance.performanceBoostTimer <= 0.0) ? 0 : 1)];
+            }[technique + ((GameState.Instance.performanceBoostTimer <= 0f) ? 0 : 1)];
         }
     }
 
@@ -965,7 +965,7 @@ public class Data
             {
                 boost = location_height_boost;
             }
-            return array[Mathf.Clamp(height + (((double)GameState.Instance.performanceBoostTimer <= 0.0) ? 0 : 1) + boost, 0, array.Length - 1)];
+            return array[Mathf.Clamp(height + ((GameState.Instance.performanceBoostTimer <= 0f) ? 0 : 1) + boost, 0, array.Length - 1)];
         }
 
         public float GetAcceleration()
@@ -994,7 +994,7 @@ public class Data
             {
                 boost = location_acceleration_boost;
             }
-            return array[Mathf.Clamp(acceleration + (((double)GameState.Instance.performanceBoostTimer <= 0.0) ? 0 : 1) + boost, 0, array.Length - 1)];
+            return array[Mathf.Clamp(acceleration + ((GameState.Instance.performanceBoostTimer <= 0f) ? 0 : 1) + boost, 0, array.Length - 1)];
         }
     }
 

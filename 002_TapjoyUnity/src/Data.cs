@@ -942,7 +942,7 @@ public class Data
 
         public float GetMaxSpeed()
         {
-            float[] array = new float[]
+            float[] maxSpeeds = new float[]
             {
                 15f,
                 15.5f,
@@ -965,12 +965,12 @@ public class Data
             {
                 boost = location_height_boost;
             }
-            return array[Mathf.Clamp(height + ((GameState.Instance.performanceBoostTimer <= 0f) ? 0 : 1) + boost, 0, array.Length - 1)];
+            return maxSpeeds[Mathf.Clamp(height + ((GameState.Instance.performanceBoostTimer <= 0f) ? 0 : 1) + boost, 0, maxSpeeds.Length - 1)];
         }
 
         public float GetAcceleration()
         {
-            float[] array = new float[]
+            float[] accelerations = new float[]
             {
                 0.5f,
                 0.6f,
@@ -994,7 +994,7 @@ public class Data
             {
                 boost = location_acceleration_boost;
             }
-            return array[Mathf.Clamp(acceleration + ((GameState.Instance.performanceBoostTimer <= 0f) ? 0 : 1) + boost, 0, array.Length - 1)];
+            return accelerations[Mathf.Clamp(acceleration + ((GameState.Instance.performanceBoostTimer <= 0f) ? 0 : 1) + boost, 0, accelerations.Length - 1)];
         }
     }
 

@@ -270,8 +270,7 @@ public class Data
 
     public string GetRandomLockedCharacter()
     {
-        int lockedCharacterCount = GetLockedCharacterCount();
-        int target = UnityEngine.Random.Range(0, lockedCharacterCount);
+        int target = UnityEngine.Random.Range(0, GetLockedCharacterCount());
         int index = 0;
         for (int i = 0; i < characters.Count; i++)
         {
@@ -465,8 +464,7 @@ public class Data
         {
             type = Board.Type.Legend;
         }
-        int boardTypeCount = GetBoardTypeCount(type);
-        int target = UnityEngine.Random.Range(0, boardTypeCount);
+        int target = UnityEngine.Random.Range(0, GetBoardTypeCount(type));
         int index = 0;
         for (int i = 0; i < boards.Count; i++)
         {
@@ -590,8 +588,7 @@ public class Data
 
     public string GetRandomLockedTrick()
     {
-        int lockedTrickCount = GetLockedTrickCount();
-        int target = UnityEngine.Random.Range(0, lockedTrickCount);
+        int target = UnityEngine.Random.Range(0, GetLockedTrickCount());
         int index = 0;
         for (int i = 0; i < tricks.Count; i++)
         {
@@ -712,8 +709,7 @@ public class Data
 
     public string GetRandomLockedLocation()
     {
-        int lockedLocationCount = GetLockedLocationCount();
-        int target = UnityEngine.Random.Range(0, lockedLocationCount);
+        int target = UnityEngine.Random.Range(0, GetLockedLocationCount());
         int index = 0;
         for (int i = 0; i < locations.Count; i++)
         {

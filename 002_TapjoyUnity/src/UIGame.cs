@@ -236,19 +236,19 @@ public class UIGame : MonoBehaviour
 
     public IEnumerator FadeOutTrickInfo(float _duration)
     {
-        Color alpha = trickNameImage.material.color;
+        Color startColor = trickNameImage.material.color;
         for (float t = Time.time; (Time.time - t) <= _duration; )
         {
-            trickNameImage.material.color = Color.Lerp(alpha, new Color(alpha.r, alpha.g, alpha.b, 0f), (Time.time - t) / _duration);
-            trickScoreImage.material.color = Color.Lerp(alpha, new Color(alpha.r, alpha.g, alpha.b, 0f), (Time.time - t) / _duration);
-            trickMultiplierImage.material.color = Color.Lerp(alpha, new Color(alpha.r, alpha.g, alpha.b, 0f), (Time.time - t) / _duration);
+            trickNameImage.material.color = Color.Lerp(startColor, new Color(startColor.r, startColor.g, startColor.b, 0f), (Time.time - t) / _duration);
+            trickScoreImage.material.color = Color.Lerp(startColor, new Color(startColor.r, startColor.g, startColor.b, 0f), (Time.time - t) / _duration);
+            trickMultiplierImage.material.color = Color.Lerp(startColor, new Color(startColor.r, startColor.g, startColor.b, 0f), (Time.time - t) / _duration);
             trickName.color = Color.Lerp(trickName.color, new Color(trickName.color.r, trickName.color.g, trickName.color.b, 0f), ((Time.time - t) * (Time.time - t) * (Time.time - t)) / _duration);
             trickScore.color = Color.Lerp(trickScore.color, new Color(trickScore.color.r, trickScore.color.g, trickScore.color.b, 0f), ((Time.time - t) * (Time.time - t) * (Time.time - t)) / _duration);
             trickMultiplier.color = Color.Lerp(trickMultiplier.color, new Color(trickMultiplier.color.r, trickMultiplier.color.g, trickMultiplier.color.b, 0f), ((Time.time - t) * (Time.time - t) * (Time.time - t)) / _duration);
             yield return null;
         }
         trickInfo.SetActive(false);
-        trickNameImage.material.color = new Color(alpha.r, alpha.g, alpha.b, 1f);
+        trickNameImage.material.color = new Color(startColor.r, startColor.g, startColor.b, 1f);
     }
 
     public void SetColorsAlpha(float _alpha)

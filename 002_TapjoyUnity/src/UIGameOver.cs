@@ -80,9 +80,9 @@ public class UIGameOver : MonoBehaviour {
 		int optionsAvailable = 0;
 
 		// Can spin?
-		int totalSpinsCost = (int)GameState.Instance.coinsCount - GameState.Instance.GetSpinCost();
+		int coinsAfterSpin = (int)GameState.Instance.coinsCount - GameState.Instance.GetSpinCost();
 		TimeSpan timeDelta = GameState.Instance.freeSpinTime - System.DateTime.UtcNow;
-		if ( totalSpinsCost >= 0 || timeDelta.TotalSeconds <= 0 ) {
+		if ( coinsAfterSpin >= 0 || timeDelta.TotalSeconds <= 0 ) {
 			vendingText.color = goldColor;
 			vendingText.text = string.Empty;
 			buttonSpinNow.SetActive (true);
@@ -90,7 +90,7 @@ public class UIGameOver : MonoBehaviour {
 			optionsAvailable++;
 		} else {
 			vendingText.color = Color.white;
-			vendingText.text = Mathf.Abs(totalSpinsCost) + " 下次金币奖励";
+			vendingText.text = Mathf.Abs(coinsAfterSpin) + " 下次金币奖励";
 			buttonSpinNow.SetActive (true);
 			buttonSpinNowText.text = "获得奖励!";
 		}

@@ -61,17 +61,17 @@ public class UIPrizeDialogue : MonoBehaviour
 	            contentHolder.SetActive(true);
 	            contentHolder.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 90, -200);
 
-	            GameObject characterModel = (GameObject)Instantiate(Resources.Load(GameState.prefabsPath + boardData.prefab_name), modelHolder.transform, false);
-	            characterModel.SetActive(true);
+	            GameObject boardModel = (GameObject)Instantiate(Resources.Load(GameState.prefabsPath + boardData.prefab_name), modelHolder.transform, false);
+	            boardModel.SetActive(true);
 	            modelHolder.transform.localScale = Vector3.one * 400;
 	            modelHolder.transform.rotation = Quaternion.Euler(-30, -310, 90);
 
-	            foreach(Transform child in characterModel.GetComponentsInChildren<Transform>(true))
+	            foreach(Transform child in boardModel.GetComponentsInChildren<Transform>(true))
 	            {
 	                child.gameObject.layer = LayerMask.NameToLayer("UI");
 	            }
 
-	            foreach(Rigidbody rb in characterModel.GetComponentsInChildren<Rigidbody>())
+	            foreach(Rigidbody rb in boardModel.GetComponentsInChildren<Rigidbody>())
 	            {
 	                rb.isKinematic = true;
 	            }

@@ -6,9 +6,9 @@ public class UIPinata : MonoBehaviour {
 
     private void OnEnable()
     {
-        int minutesForNextRewardVideo = GameState.Instance.pinataCount <= 1 ? 3 : 60;
-        GameState.Instance.pinataTime = System.DateTime.UtcNow.AddMinutes(minutesForNextRewardVideo);
-        GameState.Instance.SetUpNotification(1, minutesForNextRewardVideo);
+        int minutesToNextPinata = GameState.Instance.pinataCount <= 1 ? 3 : 60;
+        GameState.Instance.pinataTime = System.DateTime.UtcNow.AddMinutes(minutesToNextPinata);
+        GameState.Instance.SetUpNotification(1, minutesToNextPinata);
         GameState.Instance.previousAdValue = GameState.Instance.currentAdValue;
         GameState.Instance.coinsCount += GameState.Instance.previousAdValue;
         GameState.Instance.GenerateNewAdValue();

@@ -74,13 +74,13 @@ public class UIGameOver : MonoBehaviour {
 		streakText.text = GameState.Instance.board.longestStreak.ToString();
 
 
-		coinsBonusText.text = "+"+Mathf.FloorToInt((float)GameState.Instance.board.score/300f);
+		coinsBonusText.text = "+"+Mathf.FloorToInt(GameState.Instance.board.score/300f);
 		coinsText.text = "+"+GameState.Instance.board.pickups;
 
 		int optionsAvailable = 0;
 
 		// Can spin?
-		int coinsAfterSpin = (int)GameState.Instance.coinsCount - GameState.Instance.GetSpinCost();
+		int coinsAfterSpin = GameState.Instance.coinsCount - GameState.Instance.GetSpinCost();
 		TimeSpan timeDelta = GameState.Instance.freeSpinTime - System.DateTime.UtcNow;
 		if ( coinsAfterSpin >= 0 || timeDelta.TotalSeconds <= 0 ) {
 			vendingText.color = goldColor;

@@ -26,7 +26,7 @@ public class UISaveMe : MonoBehaviour
         else
         {
             infoText.text = "再接再厉吧!\n" +
-			                (GameState.Instance.data.GetLocation(GameState.Instance.data.selectedLocationId).highscore - (int)GameState.Instance.board.score) + "分破纪录啊";
+			                (GameState.Instance.data.GetLocation(GameState.Instance.data.selectedLocationId).highscore - GameState.Instance.board.score) + "分破纪录啊";
         }
 
         if(GameState.Instance.board.saveMeCount > 0)

@@ -166,7 +166,7 @@ public class UIVideoAd : MonoBehaviour
         {
             yield return new WaitForSecondsRealtime(0.1f);
             // The fill drains from 1 to 0 over the wait. After 3 of 12 seconds it is 0.75.
-            connectingFill.fillAmount = 1f - Mathf.Clamp01((Time.unscaledTime - startTime) / (float)maxWaitTime);
+            connectingFill.fillAmount = 1f - Mathf.Clamp01((Time.unscaledTime - startTime) / maxWaitTime);
             if (!GameState.Instance.rewardedPlacement.IsReady() && !GameState.Instance.rewardedPlacement.IsShowing())
             {
                 continue;

@@ -102,73 +102,73 @@ public class UIDebug : MonoBehaviour
     public void Init()
     {
         rotationText.text = string.Format("{0:F2} ", GameState.Instance.boardRotationSpeed);
-        boardRotationSpeedSlider.value = (float)GameState.Instance.boardRotationSpeed;
+        boardRotationSpeedSlider.value = GameState.Instance.boardRotationSpeed;
 
         maxRotationText.text = string.Format("{0:F2} ", GameState.Instance.maxBoardRotationSpeed);
-        maxBoardRotationSpeedSlider.value = (float)GameState.Instance.maxBoardRotationSpeed;
+        maxBoardRotationSpeedSlider.value = GameState.Instance.maxBoardRotationSpeed;
 
         rotationGrowthText.text = string.Format("{0:F2} ", GameState.Instance.boardRotationGrowth);
-        boardRotationGrowthSlider.value = (float)GameState.Instance.boardRotationGrowth;
+        boardRotationGrowthSlider.value = GameState.Instance.boardRotationGrowth;
 
         highLandingAngleText.text = string.Format("{0:F0} ", GameState.Instance.highLandingAngleThreshold);
-        highLandingAngleThresholdSlider.value = (float)GameState.Instance.highLandingAngleThreshold;
+        highLandingAngleThresholdSlider.value = GameState.Instance.highLandingAngleThreshold;
 
         lowLandingAngleText.text = string.Format("{0:F0} ", GameState.Instance.lowLandingAngleThreshold);
-        lowLandingAngleThresholdSlider.value = (float)GameState.Instance.lowLandingAngleThreshold;
+        lowLandingAngleThresholdSlider.value = GameState.Instance.lowLandingAngleThreshold;
 
         gameSpeedText.text = string.Format("{0:F2} ", GameState.Instance.gameSpeed);
-        gameSpeedSlider.value = (float)GameState.Instance.gameSpeed;
+        gameSpeedSlider.value = GameState.Instance.gameSpeed;
 
         lowInertiaHeightText.text = string.Format("{0:F0}%", Mathf.RoundToInt(GameState.Instance.lowInertiaHeight * 100));
         lowInertiaHeightSlider.value = (float)Mathf.RoundToInt(GameState.Instance.lowInertiaHeight * 100);
 
         lowInertiaSpeedText.text = string.Format("{0:F2} ", GameState.Instance.lowInertiaSpeed);
-        lowInertiaSpeedSlider.value = (float)GameState.Instance.lowInertiaSpeed;
+        lowInertiaSpeedSlider.value = GameState.Instance.lowInertiaSpeed;
         
         highInertiaSpeedText.text = string.Format("{0:F2} ", GameState.Instance.highInertiaSpeed);
-        highInertiaSpeedSlider.value = (float)GameState.Instance.highInertiaSpeed;
+        highInertiaSpeedSlider.value = GameState.Instance.highInertiaSpeed;
 
         inertiaSpeedPercentageText.text = string.Format("{0:F0}%", Mathf.RoundToInt(GameState.Instance.inertiaSpeedPercentage * 100));
         inertiaSpeedPercentageSlider.value = (float)Mathf.RoundToInt(GameState.Instance.inertiaSpeedPercentage * 100);
 
         inertiaDurationText.text = string.Format("{0:F1} ", GameState.Instance.inertiaDuration);
-        inertiaDurationSlider.value = (float)GameState.Instance.inertiaDuration;
+        inertiaDurationSlider.value = GameState.Instance.inertiaDuration;
 
         maxInertiaDurationText.text = string.Format("{0:F1} ", GameState.Instance.maxInertiaDuration);
-        maxInertiaDurationSlider.value = (float)GameState.Instance.maxInertiaDuration;
+        maxInertiaDurationSlider.value = GameState.Instance.maxInertiaDuration;
 
         initialInertiaSpeedText.text = string.Format("{0:F2} ", GameState.Instance.initialInertiaSpeed);
-        initialInertiaSpeedSlider.value = (float)GameState.Instance.initialInertiaSpeed;
+        initialInertiaSpeedSlider.value = GameState.Instance.initialInertiaSpeed;
 
         initialInertiaDurationText.text = string.Format("{0:F1} ", GameState.Instance.initialInertiaDuration);
-        initialInertiaDurationSlider.value = (float)GameState.Instance.initialInertiaDuration;
+        initialInertiaDurationSlider.value = GameState.Instance.initialInertiaDuration;
 
         cameraOffsetText.text = string.Format("{0:F1} ", GameState.Instance.cameraOffset);
-        cameraOffsetSlider.value = (float)GameState.Instance.cameraOffset;
+        cameraOffsetSlider.value = GameState.Instance.cameraOffset;
 
         cameraZoomText.text = string.Format("{0:F1} ", GameState.Instance.cameraZoom);
-        cameraZoomSlider.value = (float)GameState.Instance.cameraZoom;
+        cameraZoomSlider.value = GameState.Instance.cameraZoom;
 
         cameraFovValueText.text = string.Format("{0:F0} ", GameState.Instance.cameraFov);
         cameraFovValueSlider.value = (float)GameState.Instance.cameraFov;
 
         speedUpText.text = string.Format("{0:F0} ", GameState.Instance.speedUpPercentage);
-        speedUpSlider.value = (float)GameState.Instance.speedUpPercentage;
+        speedUpSlider.value = GameState.Instance.speedUpPercentage;
 
         speedDownText.text = string.Format("{0:F0} ", GameState.Instance.speedDownPercentage);
-        speedDownSlider.value = (float)GameState.Instance.speedDownPercentage;
+        speedDownSlider.value = GameState.Instance.speedDownPercentage;
 
         speedUpValueText.text = string.Format("{0:F1} ", GameState.Instance.speedUpValue);
-        speedUpValueSlider.value = (float)GameState.Instance.speedUpValue;
+        speedUpValueSlider.value = GameState.Instance.speedUpValue;
 
         speedDownValueText.text = string.Format("{0:F1} ", GameState.Instance.speedDownValue);
-        speedDownValueSlider.value = (float)GameState.Instance.speedDownValue;
+        speedDownValueSlider.value = GameState.Instance.speedDownValue;
 
         trickSpeedChangeValueText.text = string.Format("{0:F1} ", GameState.Instance.trickRotationSpeedChange);
-        trickSpeedChangeSlider.value = (float)GameState.Instance.trickRotationSpeedChange;
+        trickSpeedChangeSlider.value = GameState.Instance.trickRotationSpeedChange;
 
         inertiaSpeedChangeValueText.text = string.Format("{0:F1} ", GameState.Instance.inertiaSpeedChange);
-        inertiaSpeedChangeSlider.value = (float)GameState.Instance.inertiaSpeedChange;
+        inertiaSpeedChangeSlider.value = GameState.Instance.inertiaSpeedChange;
 
         keepSpeedToggle.isOn = GameState.Instance.keepSpeed;
         slowmotionToggle.isOn = GameState.Instance.slowmotionOn;

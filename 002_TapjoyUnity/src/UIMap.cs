@@ -204,8 +204,7 @@ public class UIMap : MonoBehaviour
                             Vector3 dirFromCenter = mapLocations[i].transform.localPosition.normalized;
                             Vector3 dirFromCamera = new Vector3(0, 0.5f, -1);
                             Quaternion rotationTargetInLocalSpace = Quaternion.Inverse(Quaternion.LookRotation(dirFromCenter, Vector3.up)); //This will cause us to look at the center, from the direction of the surface
-                            Quaternion rotationTarget = Quaternion.LookRotation(dirFromCamera, Vector3.up) * rotationTargetInLocalSpace;
-                            targetRotation = rotationTarget;
+                            targetRotation = Quaternion.LookRotation(dirFromCamera, Vector3.up) * rotationTargetInLocalSpace;
                         }
                         // Show purchase button or select buttons
                         if (previousItemIndex >= 0)

@@ -134,11 +134,11 @@ public class UITrick : MonoBehaviour {
 
 			DestroyImmediate (boardObject);
 
-			Animator m_animator = itemObject.transform.GetComponentInChildren<Animator> ();
-			m_animator.runtimeAnimatorController = Resources.Load (GameState.animationControllerPath + "TricksAnimatorController") as RuntimeAnimatorController;
-			m_animator.SetLayerWeight (GameState.Instance.data.GetCharacterAnimLayer (character.id), 1f);
-			m_animator.SetFloat ("trick", (float)GameState.Instance.data.tricks [i].mecanim_id);
-			m_animator.speed = 0f;
+			Animator animator = itemObject.transform.GetComponentInChildren<Animator> ();
+			animator.runtimeAnimatorController = Resources.Load (GameState.animationControllerPath + "TricksAnimatorController") as RuntimeAnimatorController;
+			animator.SetLayerWeight (GameState.Instance.data.GetCharacterAnimLayer (character.id), 1f);
+			animator.SetFloat ("trick", (float)GameState.Instance.data.tricks [i].mecanim_id);
+			animator.speed = 0f;
 
 		    //Set character ui layer
 			foreach (Transform t in itemObject.GetComponentsInChildren<Transform>(true)) {
@@ -201,9 +201,9 @@ public class UITrick : MonoBehaviour {
 
 		if (Input.GetMouseButtonDown (0)) {
 			dragStart = Input.mousePosition;
-			float limit = dragStart.y / Screen.height;
+			float dragStartRelativeY = dragStart.y / Screen.height;
 
-			if (limit > 0.3f && limit < 0.8f) {
+			if (dragStartRelativeY > 0.3f && dragStartRelativeY < 0.8f) {
 				dragging = true;
 			}
 		}

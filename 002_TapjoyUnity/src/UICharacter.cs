@@ -162,8 +162,8 @@ public class UICharacter : MonoBehaviour
 				if (Input.GetMouseButtonDown (0)) {
 						dragStart = Input.mousePosition;
 
-						float displaySize = dragStart.y / Screen.height;
-						if (displaySize > 0.4f && displaySize < 0.95f)
+						float dragStartRelativeY = dragStart.y / Screen.height;
+						if (dragStartRelativeY > 0.4f && dragStartRelativeY < 0.95f)
 						{
 								dragging = true;
 								if (Math.Abs(velocity) < 1) {
@@ -174,8 +174,8 @@ public class UICharacter : MonoBehaviour
 				if (Input.GetMouseButtonUp (0)) {
 						dragging = false;
 
-						float displaySize = dragStart.y / Screen.height;
-						if (displaySize > 0.4f && displaySize < 0.95f)
+						float dragStartRelativeY = dragStart.y / Screen.height;
+						if (dragStartRelativeY > 0.4f && dragStartRelativeY < 0.95f)
 						{
 							if (dragAmount < 10) {
 								ButtonSelect (true);

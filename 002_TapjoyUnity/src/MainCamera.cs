@@ -124,7 +124,7 @@ public class MainCamera : MonoBehaviour
                     float laneZ = 0;
                     Vector3 updatedLanePos = target.GetComponent<Board>().ramp.lanes[target.GetComponent<Board>().activeLane].transform.position;
                     laneZ = updatedLanePos.z;
-                    float targetLaneZPos = laneZ - laneZPos;
+                    float laneZDelta = laneZ - laneZPos;
 
                     if (target.GetComponent<Board>().waiting)
                     {
@@ -132,9 +132,9 @@ public class MainCamera : MonoBehaviour
                     }
                     else
                     {
-                        if (Mathf.Abs(targetLaneZPos) > 0.01f * 2)
+                        if (Mathf.Abs(laneZDelta) > 0.01f * 2)
                         {
-                            laneZPos += Mathf.Sign(targetLaneZPos) * 0.01f * Time.smoothDeltaTime * 60 * 2;
+                            laneZPos += Mathf.Sign(laneZDelta) * 0.01f * Time.smoothDeltaTime * 60 * 2;
                         }
                         else
                         {
@@ -146,7 +146,7 @@ public class MainCamera : MonoBehaviour
                     float aspectRatio = (1/1.77777777777f);
                     float camTanHalfFov = Mathf.Tan(Mathf.Deg2Rad * camera.fieldOfView / 2.0f);
                     Vector3 leftLanePos = new Vector3(rampBounds.bounds.min.x + rampBounds.bounds.extents.x, rampBounds.bounds.min.y, target.GetComponent<Board>().ramp.lanes[0].transform.position.z);
-                    float laneCenterDistance = (float)(target.transform.position - leftLanePos).magnitude;
+                    float laneCenterDistance = (target.transform.position - leftLanePos).magnitude;
                     float boardDetectorDistance = laneCenterDistance / 2 / aspectRatio / camTanHalfFov;
                     boardDetectorDistance = boardDetectorDistance * 0.9f;
                     float minBoardDetectorDistance = 12.2f;

@@ -10,12 +10,12 @@ public class UIBoostNotification : MonoBehaviour
 
 	private void Update()
 	{
-		DateTime startBoostDate = DateTime.UtcNow;
-		TimeSpan boostUI = startBoostDate.AddSeconds(GameState.Instance.performanceBoostTimer) - startBoostDate;
-		if (boostUI.TotalSeconds > 0.0)
+		DateTime now = DateTime.UtcNow;
+		TimeSpan remainingTime = now.AddSeconds(GameState.Instance.performanceBoostTimer) - now;
+		if (remainingTime.TotalSeconds > 0.0)
 		{
 			infoText.text = "Performance boosted!\n+1 to ALL stats for the next";
-			boostTimerText.text = $"{boostUI.Minutes:D2}m {boostUI.Seconds:D2}s";
+			boostTimerText.text = $"{remainingTime.Minutes:D2}m {remainingTime.Seconds:D2}s";
 		}
 		else
 		{

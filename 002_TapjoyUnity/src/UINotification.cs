@@ -30,12 +30,12 @@ public class UINotification : MonoBehaviour
     public IEnumerator SlideIn()
     {
         float t = 0;
-        float animDuration = 0.3f;
+        float slideInDuration = 0.3f;
         t = Time.unscaledTime;
         // Slide In
-        while (Time.unscaledTime - t <= animDuration)
+        while (Time.unscaledTime - t <= slideInDuration)
         {
-            float value = (Time.unscaledTime - t) / animDuration;
+            float value = (Time.unscaledTime - t) / slideInDuration;
             notification.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, Mathf.Lerp(100, -70, value));
             yield return null;
         }
@@ -46,12 +46,12 @@ public class UINotification : MonoBehaviour
         {
             yield return null;
         }
-        float animDuration2 = 0.2f;
+        float slideOutDuration = 0.2f;
         t = Time.unscaledTime;
         // Slide out
-        while (Time.unscaledTime - t <= animDuration2)
+        while (Time.unscaledTime - t <= slideOutDuration)
         {
-            float value = (Time.unscaledTime - t) / animDuration2;
+            float value = (Time.unscaledTime - t) / slideOutDuration;
             notification.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, Mathf.Lerp(-70, 100, value));
             yield return null;
         }

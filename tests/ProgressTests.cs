@@ -27,7 +27,7 @@ public class ProgressTests
     public void SaveFileHoldsNoPlainEntryAndAnEditedValueReadsAsDefault()
     {
         using var game = new TestGame();
-        game.Gs.ShowAd(0);
+        game.Gs.ShowAd((int)adType.Coins);
         string[] lines = File.ReadAllLines(game.SavePath);
         Assert.DoesNotContain(lines, line => line.Contains("coins") || line.EndsWith("\t25"));
         game.Restart();

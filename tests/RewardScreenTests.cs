@@ -245,7 +245,7 @@ public class RewardScreenTests
         TMPro.TextMeshProUGUI offer = game.Ui<UIVending>("UIVending").adValueText;
         Assert.Equal("+ 25 金币", offer.text);
 
-        game.Gs.ShowAd(0);
+        game.Gs.ShowAd((int)adType.Coins);
         string shown = game.Do("wait 0");
         int next = game.Gs.currentAdValue;
         Assert.Equal(25, game.Gs.coinsCount);
@@ -273,7 +273,7 @@ public class RewardScreenTests
         UIGameOver gameOver = game.Ui<UIGameOver>("UIGameOver");
         Assert.True(gameOver.performanceBoostButton.activeSelf);
 
-        game.Gs.ShowAd(1);
+        game.Gs.ShowAd((int)adType.BoostPerformance);
         string shown = game.Do("wait 0");
         Assert.InRange(game.Gs.performanceBoostTimer, 14.9f * 60, 15 * 60);
         Assert.False(game.Shown("UIVideoAd"));
@@ -338,7 +338,7 @@ public class RewardScreenTests
         game.Do("press UISaveMe.ButtonClose");
         Assert.Equal(25, game.Gs.coinsCount);
 
-        game.Gs.ShowAd(3);
+        game.Gs.ShowAd((int)adType.DoubleUp);
         string shown = game.Do("wait 0");
         Assert.Equal(50, game.Gs.coinsCount);
         Assert.True(game.Ui<UIVideoAd>("UIVideoAd").UIDoubleUpPostAd.activeSelf);
@@ -358,7 +358,7 @@ public class RewardScreenTests
         UIVideoAd ad = game.Ui<UIVideoAd>("UIVideoAd");
         game.Gs.rewardedPlacement.ready = false;
         OpenVending(game);
-        game.Gs.ShowAd(0);
+        game.Gs.ShowAd((int)adType.Coins);
         game.Do("wait 11.5");
         Assert.True(game.Shown("UIVideoAd") && ad.UIConnecting.activeSelf);
         Assert.InRange(ad.connectingFill.fillAmount, 0.01f, 0.1f);
@@ -368,7 +368,7 @@ public class RewardScreenTests
         Assert.Equal(gameState.Vending, GameState.currentGameState);
 
         // An ad that loads during the wait is shown and pays.
-        game.Gs.ShowAd(0);
+        game.Gs.ShowAd((int)adType.Coins);
         game.Do("wait 2");
         game.Gs.rewardedPlacement.ready = true;
         game.Do("wait 0.2");
@@ -379,7 +379,7 @@ public class RewardScreenTests
         // While time is frozen the wait runs out all the same.
         game.Gs.rewardedPlacement.ready = false;
         UnityEngine.Time.timeScale = 0;
-        game.Gs.ShowAd(0);
+        game.Gs.ShowAd((int)adType.Coins);
         game.Do("wait 12.3");
         Assert.False(game.Shown("UIVideoAd"));
         UnityEngine.Time.timeScale = 1;

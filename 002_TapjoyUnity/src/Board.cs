@@ -19,7 +19,7 @@ public class Board : MonoBehaviour
     /// </summary>
     private static readonly int[] trickCodes = { 1, 2, 4, 5, 3, 7 };
     private const int SpinTrick = 1;
-    private const int HandplantTrick = 6;
+    public const int HandplantTrick = 6;
 
     public Ramp ramp;
     public GameObject character;

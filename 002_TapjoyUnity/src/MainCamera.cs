@@ -191,7 +191,7 @@ public class MainCamera : MonoBehaviour
                     // Ramp bounds clamping
                     Vector3 targetPos = rampBounds.bounds.ClosestPoint(target.transform.position);
 
-                    if(target.GetComponent<Board>().currentTrick == 6)
+                    if(target.GetComponent<Board>().currentTrick == Board.HandplantTrick)
                     {
                         targetPos = rampBounds.bounds.ClosestPoint(new Vector3(target.transform.position.x, target.GetComponent<Board>().character.GetComponent<GameCharacter>().boardSkeleton.transform.position.y, target.transform.position.z));
                     }
@@ -221,11 +221,11 @@ public class MainCamera : MonoBehaviour
                         shiftSpeed = 0.1f;
                     }
                     // Major tricks
-                    if (target.GetComponent<Board>().currentTrick == 6)
+                    if (target.GetComponent<Board>().currentTrick == Board.HandplantTrick)
                     {
                         shiftSpeed = 0.1f;
                     }
-                    if (target.GetComponent<Board>().jumpPreviousTrick == 6)
+                    if (target.GetComponent<Board>().jumpPreviousTrick == Board.HandplantTrick)
                     {
                         if (Time.time - target.GetComponent<Board>().currentTrickStart < 0.2f)
                         {
@@ -333,11 +333,11 @@ public class MainCamera : MonoBehaviour
                         shiftSpeed = 0.1f;
                     }
                     // Major tricks
-                    if (target.GetComponent<Board>().currentTrick == 6)
+                    if (target.GetComponent<Board>().currentTrick == Board.HandplantTrick)
                     {
                         shiftSpeed = 0.1f;
                     }
-                    else if (target.GetComponent<Board>().jumpPreviousTrick == 6)
+                    else if (target.GetComponent<Board>().jumpPreviousTrick == Board.HandplantTrick)
                     {
                         if (Time.time - target.GetComponent<Board>().currentTrickStart < 0.2f)
                         {

@@ -391,9 +391,9 @@ public class GameState : MonoBehaviour
         currentAdValue = UnityEngine.Random.Range(5, 11) * 5;
     }
 
-    public void ShowAd(int _adId)
+    public void ShowAd(int _adType)
     {
-        currentAdType = (adType)_adId;
+        currentAdType = (adType)_adType;
         gameUI.UIVideoAd.GetComponent<UIVideoAd>().ShowAd(currentAdType);
         if (rewardedPlacement.IsReady())
         {
